@@ -6,11 +6,9 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using FT;
-using FT.BL;
 using FT.IPOBL;
 using FT.TradingBL;
 using FT.GenericBL;
-using FT.OMBL;
 using FTWebControl;
 
 public partial class IPO_frmBidTransactionNew : FT.BasePage
@@ -511,8 +509,8 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                 if (hdOfferType.Value == ((int)Transaction.OfferType.Demat).ToString())
                 {
                     BindUCC();
-                    // An exchange value of 1 selects BSE. Any other value selects NSE.
-                    if (objTransaction.Exchange == 1)
+                    // A saved BSE exchange selects BSE. Any other value selects NSE.
+                    if (objTransaction.Exchange == (int)IPOConstants.Exchange.BSECM)
                         ddlExchange.SelectedValue = ((int)IPOConstants.Exchange.BSECM).ToString();
                     else
                         ddlExchange.SelectedValue = ((int)IPOConstants.Exchange.NSECM).ToString();
@@ -538,7 +536,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                     lblUCC.Text = objTransaction.User.UCC;
                 }
 
-                if (objTransaction.PaymentMode == Convert.ToInt32(Transaction.PaymentMode.Cheque))
+                if (objTransaction.PaymentMode == Convert.ToInt32(IPOPaymentMode.Cheque))
                 {
                     if (GenericConfigManager.IsAdminUser)
                     {
@@ -548,7 +546,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                         txtChequeDate.Text = objTransaction.ChequeDate.ToString("dd-MM-yyyy");
                     }
                 }
-                else if (objTransaction.PaymentMode == Convert.ToInt32(Transaction.PaymentMode.ASBA))
+                else if (objTransaction.PaymentMode == Convert.ToInt32(IPOPaymentMode.ASBA))
                 {
                     ddlASBABank.SelectedValue = objTransaction.ASBABankCode;
 
@@ -683,7 +681,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
 
                 // Second and third bids are loaded only for a book-building offering with this bid
                 // type, and only as far as the saved bid count reaches.
-                if (Convert.ToInt32(rblBidType.SelectedValue) == (Int32)Transaction.BidType.OneAtTheCutOffPrice
+                if (Convert.ToInt32(rblBidType.SelectedValue) == (Int32)BID_TYPE.BIDTYPE_NORMAL
                     && lblIPOType.Text == IPOConstants.IPOType.BookBuilding.ToString())
                 {
                     if (objTransaction.TotalBids > 1)
@@ -908,7 +906,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                 EnableDisablePaymentFields();
                 rblPaymentMode.SelectedValue = objTransaction.PaymentMode.ToString();
                 DisableAllFields();
-                if (strBidMode == ((Int32)(Transaction.BidMode.View)).ToString())
+                if (strBidMode == ((Int32)(BidMode.View)).ToString())
                     this.DisablePageControls(this.Page);
             }
         }

@@ -12,6 +12,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Xml.Linq;
 using FT.IPOBL;
+using FT;
 
 public partial class IPO_frmBidTransactionNew : FT.BasePage
 {

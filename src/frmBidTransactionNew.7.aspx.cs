@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using FT;
 using FT.GenericBL;
 using FT.IPOBL;
-using FT.WebControl;
 using System.Data;
 
 public partial class IPO_frmBidTransactionNew : BasePage

@@ -353,7 +353,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
         else if (hdnModifyFlag.Value == "0")
         {
             int iBidType = Convert.ToInt32(rblBidType.SelectedItem.Value);
-            if (iBidType == ((int)BID_TYPE.Manual))
+            if (iBidType == ((int)BID_TYPE.BIDTYPE_NORMAL))
             {
                 //Lower Quantity is not allowed
                 if (hdnQtyModifyFlag.Value == ((int)ModificationStatus.Price_Only).ToString())
@@ -455,7 +455,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                     }
                 }
             }
-            else if (iBidType == ((int)BID_TYPE.Cutoff) || iBidType == ((int)BID_TYPE.Partial))
+            else if (iBidType == ((int)BID_TYPE.BIDTYPE_CAPPED) || iBidType == ((int)BID_TYPE.BIDTYPE_STOPLOSS))
             {
                 //For cutoff and partial only the quantity is checked
                 if (hdnQtyModifyFlag.Value == ((int)ModificationStatus.Price_Only).ToString())

@@ -8,12 +8,12 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using LORVETRO.IPOBL;
-using LORVETRO.GenericBL;
+using FT.IPOBL;
+using FT.GenericBL;
 using System.Security.Cryptography;
 using System.Web.SessionState;
 
-public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.SessionState.IRequiresSessionState
+public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionState.IRequiresSessionState
 {
     private void BindClientType(string strIPOCode)
     {
@@ -35,9 +35,9 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
                     this.ddlClientType.Items.Clear();
                     GenericResponse objGenResponse;
                     // Takes the IPO code from hdnIPOCode, not from strIPOCode.
-                    objGenResponse = Transaction.GetClientTypeforIPO(LORVETRO.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString, this.hdnIPOCode.Value);
+                    objGenResponse = Transaction.GetClientTypeforIPO(FT.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString, this.hdnIPOCode.Value);
 
-                    ClientType objIPOClientType = new ClientType(LORVETRO.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString);
+                    ClientType objIPOClientType = new ClientType(FT.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString);
                     DataTable ObjIpoClientTypeTable = objIPOClientType.ProcessIPOClientTypeName(objGenResponse.ResponseDataset);
                     // Expects at least one row. Its ClientTypeCodeName holds "code|name" pairs
                     // separated by commas.
@@ -81,7 +81,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
             else
             {
                 this.ddlClientType.Items.Clear();
-                ClientType objClientType = new ClientType(LORVETRO.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString);
+                ClientType objClientType = new ClientType(FT.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString);
                 GenericResponse objGenResponse = objClientType.GetMappedClientTypeList(Convert.ToInt32(this.ddlIPOCategory.SelectedValue), strIPOCode, true);
                 if (objGenResponse != null && objGenResponse.ResponseDataset != null && objGenResponse.ResponseDataset.Tables[0].Rows.Count > 0)
                 {
@@ -101,7 +101,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
         }
         catch (Exception objExp)
         {
-            LORVETRO.GenericBL.ErrorLog.WriteLog("frmBidTransaction.aspx", "BindClientType", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, objExp);
+            FT.GenericBL.ErrorLog.WriteLog("frmBidTransaction.aspx", "BindClientType", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, objExp);
         }
 
     }
@@ -125,7 +125,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
             {
                 string iC = ddlIPOCategory.SelectedItem.Text.ToString();
                 GenericResponse objGenericClientType = new GenericResponse();
-                ClientType ct = new ClientType(LORVETRO.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString);
+                ClientType ct = new ClientType(FT.SessionManager.GetLoggedinUser.UserInfo.IPOWEBConString);
                 // A non-empty category name uses the string overload. Otherwise -1 is passed.
                 if (iC != "")
                 {
@@ -178,7 +178,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
         }
         catch (Exception objExp)
         {
-            LORVETRO.GenericBL.ErrorLog.WriteLog("frmBidTransaction.aspx", "BindClientType", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, objExp);
+            FT.GenericBL.ErrorLog.WriteLog("frmBidTransaction.aspx", "BindClientType", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, objExp);
         }
     }
     /// <summary>
@@ -187,7 +187,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
     /// </summary>
     private void AddJavaScriptAttributes()
     {
-        if (LORVETRO.GenericBL.GenericConfigManager.IsAdminUser)
+        if (FT.GenericBL.GenericConfigManager.IsAdminUser)
         {
             this.chkWalkinClient.Attributes.Add("onclick", "javascript:ToggleWalkinClient();");
             this.txtChequeNo.Attributes.Add("onkeypress", "javascript:return Text_NumKeyPressIPO(event);");
@@ -210,7 +210,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
         this.txtQty3.Attributes.Add("onkeypress", "javascript:return Text_NumKeyPressIPO(event);");
         // The admin and non-admin price filters call different script functions, each with its own
         // argument order.
-        if (LORVETRO.GenericBL.GenericConfigManager.IsAdminUser)
+        if (FT.GenericBL.GenericConfigManager.IsAdminUser)
         {
             txtPrice1.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPressIPO(event, '2');");
             txtPrice2.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPressIPO(event, '2');");
@@ -246,7 +246,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
         bool enableFields = true;
         // Runs first, so the settings below win over it for any control both touch.
         EnableDisablePaymentFields();
-        if (LORVETRO.GenericBL.GenericConfigManager.IsAdminUser && chkWalkinClient.Checked)
+        if (FT.GenericBL.GenericConfigManager.IsAdminUser && chkWalkinClient.Checked)
         {
             enableFields = true;
             ddlBeneficiaryId.Visible = false;
@@ -258,7 +258,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
         else
         {
             enableFields = false;
-            if (LORVETRO.GenericBL.GenericConfigManager.IsAdminUser)
+            if (FT.GenericBL.GenericConfigManager.IsAdminUser)
             {
                 txtBeneficiaryId.Visible = false;
                 ddlBeneficiaryId.Visible = true;
@@ -306,7 +306,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
         this.ddlClientType.Enabled = false;
         this.ddlIPOCategory.Enabled = false;
         this.rblPaymentMode.Enabled = false;
-        if (LORVETRO.GenericBL.GenericConfigManager.IsAdminUser)
+        if (FT.GenericBL.GenericConfigManager.IsAdminUser)
         {
             if (chkWalkinClient.Checked)
             {
@@ -465,7 +465,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
             this.txtPrice3.Enabled = false;
         }
         //ASBA FIELDS MODIFICATION AND REVISION ALLOWED STATUS
-        if (this.hdBidStatus.Value == "P" && LORVETRO.GenericBL.IPOConfigManager.IPO_ASBA_DETAILS_MODIFICATION_ALLOWED == "OFF" || this.hdBidStatus.Value == "CF" && LORVETRO.GenericBL.IPOConfigManager.IPO_ASBA_DETAILS_REVISION_ALLOWED == "OFF")
+        if (this.hdBidStatus.Value == "P" && FT.GenericBL.IPOConfigManager.IPO_ASBA_DETAILS_MODIFICATION_ALLOWED == "OFF" || this.hdBidStatus.Value == "CF" && FT.GenericBL.IPOConfigManager.IPO_ASBA_DETAILS_REVISION_ALLOWED == "OFF")
         {
             this.ddlASBALocation.Enabled = false;
             this.ddlASBABank.Enabled = false;
@@ -481,7 +481,7 @@ public partial class IPO_frmBidTransactionNew : LORVETRO.BasePage, System.Web.Se
     {
         this.ClientIdSearchUC.Enabled = false;
         this.ddlClientType.Enabled = false;
-        if (LORVETRO.GenericBL.GenericConfigManager.IsAdminUser)
+        if (FT.GenericBL.GenericConfigManager.IsAdminUser)
         {
             if (chkWalkinClient.Checked)
             {
