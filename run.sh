@@ -6,7 +6,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 root=$(pwd)
 port=${1:-8080}
-run="$root/.run"
+run="$root/.run/$port"
 dotnet build BidEntry.csproj -nologo -v q
 mkdir -p App_Data "$run"
 [ -f App_Data/ipo.db ] || sqlite3 App_Data/ipo.db < db/ipo.sql
