@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Web;
 using System.Web.UI;
-using System.Web.UI.WebControls;
 
 namespace FT
 {
@@ -26,18 +25,13 @@ namespace FT
             get { return Path.Combine(HttpRuntime.AppDomainAppPath, "Files") + Path.DirectorySeparatorChar; }
         }
 
-        // Shows the message (an HTML fragment of "<br/><li>..." items) in the page's lblErrorMsg.
+        // Shows the message (an HTML fragment of "<br/><li>..." items) in a box over the top of the
+        // returned page; the page clears its own lblErrorMsg after validating, so the box is apart.
         public static void ShowCustomizedErrorMessage(string message, Page page, Type type)
         {
-            Label label = page.FindControl("lblErrorMsg") as Label;
-            if (label != null)
-            {
-                label.Text += "<ul>" + message + "</ul>";
-            }
-            else
-            {
-                page.ClientScript.RegisterStartupScript(type, "ErrorMessage", "alert(" + HttpUtility.JavaScriptStringEncode(message, true) + ");", true);
-            }
+            page.ClientScript.RegisterStartupScript(type, "ErrorMessage" + message.GetHashCode(),
+                "<div class=\"customizederror\" style=\"position:fixed;top:0;left:30%;background:#fee;border:1px solid red;padding:4px\" onclick=\"this.style.display='none'\"><ul>"
+                + message + "</ul></div>", false);
         }
     }
 }
