@@ -119,7 +119,7 @@ namespace BidEntry.Tests
             {
                 string name = node.GetAttributeValue("name", ""), type = node.GetAttributeValue("type", "text").ToLowerInvariant();
                 if (name == "" || node.Attributes["disabled"] != null) continue;
-                if (node.Name == "select") values.Add(new KeyValuePair<string, string>(name, SelectedValue(node) ?? ""));
+                if (node.Name == "select") { if (SelectedValue(node) != null) values.Add(new KeyValuePair<string, string>(name, SelectedValue(node))); } // a select without options posts nothing
                 else if (node.Name == "textarea") values.Add(new KeyValuePair<string, string>(name, HttpUtility.HtmlDecode(node.InnerText)));
                 else if (type == "checkbox" || type == "radio")
                 {
