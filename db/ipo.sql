@@ -195,6 +195,15 @@ INSERT INTO tblClientBankAccounts VALUES ('C1002', 'HO', 'ICICI', 'Chennai', '00
 INSERT INTO tblClientBankAccounts VALUES ('C1005', 'HO', 'HDFC', 'Ahmedabad', '50100099887766');
 INSERT INTO tblClientUCC VALUES ('C1001', 'HO', 'NC1001', 'BC1001');
 INSERT INTO tblClientUCC VALUES ('C1002', 'HO', 'NC1002', '');
+-- Offer-for-sale clients: C1006 of client type NRI (no BSE code) with both UCCs, C1007 with a BSE UCC only.
+INSERT INTO tblClients VALUES ('C1006', 'HO', 'Farhan', 'Ali', 'FKLPA6789P', '88 Marine Drive, Mumbai 400020', '', 'SB01', '', 'NRI', 1, 300000);
+INSERT INTO tblClients VALUES ('C1007', 'HO', 'Leela', 'Menon', 'GMNPM7890Q', '14 MG Road, Kochi 682016', '', 'SB03', '', 'IND', 1, 120000);
+INSERT INTO tblClientProducts VALUES ('C1006', 'HO', 1), ('C1007', 'HO', 1);
+INSERT INTO tblClientBeneficiary VALUES ('C1006', 'HO', 'IN300100', 'HDFC Bank Ltd', 'IN30010066667777', 'Primary');
+INSERT INTO tblClientBeneficiary VALUES ('C1007', 'HO', '12081600', 'ICICI Securities Ltd', '1208160077778888', 'Primary');
+INSERT INTO tblClientBankAccounts VALUES ('C1007', 'HO', 'AXIS', 'Mumbai', '917010012345');
+INSERT INTO tblClientUCC VALUES ('C1006', 'HO', 'NC1006', 'BC1006');
+INSERT INTO tblClientUCC VALUES ('C1007', 'HO', '', 'BC1007');
 
 -- Saved bids of ALPHAIPO (amounts in rupees): 10000001 of C1001 (two bids, ASBA, pending: to modify),
 -- 10000002 of C1002 (ASBA, PIR), 50000001 a walk-in with an external application number (cut-off, cheque).
