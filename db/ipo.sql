@@ -204,6 +204,10 @@ INSERT INTO tblClientBeneficiary VALUES ('C1007', 'HO', '12081600', 'ICICI Secur
 INSERT INTO tblClientBankAccounts VALUES ('C1007', 'HO', 'AXIS', 'Mumbai', '917010012345');
 INSERT INTO tblClientUCC VALUES ('C1006', 'HO', 'NC1006', 'BC1006');
 INSERT INTO tblClientUCC VALUES ('C1007', 'HO', '', 'BC1007');
+-- C1008: active, with the IPO product and a mapped client type, but without a UCC: an offer-for-sale bid is refused.
+INSERT INTO tblClients VALUES ('C1008', 'HO', 'Nitin', 'Joshi', 'HJKPJ8901R', '18 FC Road, Pune 411004', '', 'SB01', '', 'IND', 1, 100000);
+INSERT INTO tblClientProducts VALUES ('C1008', 'HO', 1);
+INSERT INTO tblClientBeneficiary VALUES ('C1008', 'HO', 'IN300100', 'HDFC Bank Ltd', 'IN30010088889999', 'Primary');
 
 -- Saved bids of ALPHAIPO (amounts in rupees): 10000001 of C1001 (two bids, ASBA, pending: to modify),
 -- 10000002 of C1002 (ASBA, PIR), 50000001 a walk-in with an external application number (cut-off, cheque).
