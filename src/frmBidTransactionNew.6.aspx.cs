@@ -505,10 +505,8 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
           (hdnEMPDiscountFlag.Value == "1" && ddlIPOCategory.SelectedItem.Value == Convert.ToInt32(CategoryCode.EMPLOYEE).ToString()) ||
           (hdnNonCustDiscountFlag.Value == "1" && ddlIPOCategory.SelectedItem.Value == "99"))
         {
-            // From here on, discount holds the per-share amount rather than the percent, and the
-            // second and third bids below reuse this value.
-            discount = Convert.ToSingle(txtPrice1.Text) * (discount / 100);
-            pblAmt = Convert.ToString(Convert.ToSingle(txtAmt1.Text) - objTransaction.Quantity1 * discount);
+            // discount keeps the percent: the second and third bids below take it off their own amounts.
+            pblAmt = Convert.ToString(Convert.ToSingle(txtAmt1.Text) - objTransaction.Quantity1 * (Convert.ToSingle(txtPrice1.Text) * (discount / 100)));
         }
         else
         {
