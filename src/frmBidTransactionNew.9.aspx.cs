@@ -32,6 +32,18 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
         ShowPaymentPart(trASBAline2.Style, strMode == "3");
     }
 
+    /// <summary>
+    /// Mono's RadioButtonList renders a disabled item (the cheque mode of a client) as enabled:
+    /// the disabled payment modes are marked disabled in the markup here.
+    /// </summary>
+    protected override void OnPreRender(EventArgs e)
+    {
+        base.OnPreRender(e);
+        foreach (ListItem item in rblPaymentMode.Items)
+            if (!item.Enabled)
+                item.Attributes["disabled"] = "disabled";
+    }
+
     private static void ShowPaymentPart(CssStyleCollection style, bool bShow)
     {
         if (bShow)
