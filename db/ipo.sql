@@ -174,6 +174,15 @@ INSERT INTO tblIPOClientTypeMap VALUES ('ALPHAIPO', 1, 'IND', 1), ('ALPHAIPO', 1
     ('BETAFIX', 1, 'IND', 1), ('BETAFIX', 1, 'HUF', 0), ('BETAFIX', 2, 'CO', 1), ('BETAFIX', 2, 'IND', 0),
     ('GAMMAOFS', 99, 'IND', 1), ('GAMMAOFS', 99, 'HUF', 0), ('GAMMAOFS', 99, 'CO', 0), ('GAMMAOFS', 99, 'NRI', 0),
     ('DELTAFPO', 1, 'IND', 1), ('DELTAFPO', 1, 'HUF', 0), ('DELTAFPO', 2, 'CO', 1), ('DELTAFPO', 2, 'IND', 0), ('DELTAFPO', 3, 'MF', 1);
+-- EPSILONIPO: a book-building IPO open today whose smallest bid is 3 lots (market lot 10), retail only.
+INSERT INTO tblIPOMaster VALUES ('EPSILONIPO', 'Epsilon Pharma Ltd', 1, 1, 2, 'CARE', 'IPO Grade 3/5', 10, 1, 10, 3);
+INSERT INTO tblIPOExchange VALUES ('EPSILONIPO', 1, 'EPSILONPH'), ('EPSILONIPO', 3, '544103');
+INSERT INTO tblIPOCategory (sIPOCode, nAppCategoryCode, sAppShortDesc, dFloorPrice, dCapPrice, dtStartDate, dtEndDate, sMarginFlag, dMargin,
+    sDiscountFlag, dDiscount, dMinAmount, dMaxAmount, nMaxBidQty, dPartialPrice, bManual, bCutOff, bPartial, nModifyFlag, nModifyQtyFlag, nModifyPriceFlag,
+    nDisclosedMaxAmtFlag, nDisclosedMinAmtFlag, nDisclosedFloorFlag, nDisclosedCapFlag) VALUES
+    ('EPSILONIPO', 1, 'Retail', 200, 210, datetime('now', 'localtime', 'start of day'), datetime('now', 'localtime', 'start of day', '+3 days', '+17 hours'),
+        '1', 100, '0', 0, 0, 200000, 900, 205, 1, 1, 1, 0, 1, 1, 0, 0, 0, 0);
+INSERT INTO tblIPOClientTypeMap VALUES ('EPSILONIPO', 1, 'IND', 1), ('EPSILONIPO', 1, 'HUF', 0);
 
 -- Registered clients of group HO: C1001 (the client user), C1002 (NSE UCC only), C1003 inactive,
 -- C1004 without the IPO product, C1005 of client type TRS that no offer maps.
