@@ -19,6 +19,7 @@ namespace BidEntry.Tests
         public HttpStatusCode Status { get; private set; }
         public string Location { get; private set; }
         public string Html { get; private set; }
+        public string ContentDisposition { get; private set; } // of the last answer, e.g. "attachment; filename=x.csv"
         public HtmlDocument Doc { get; private set; }
 
         public Browser(string baseUrl)
@@ -147,6 +148,7 @@ namespace BidEntry.Tests
                 Status = response.StatusCode;
                 Location = response.Headers.Location == null ? null : new Uri(Url, response.Headers.Location).ToString();
                 Html = response.Content.ReadAsStringAsync().Result;
+                ContentDisposition = response.Content.Headers.ContentDisposition == null ? null : response.Content.Headers.ContentDisposition.ToString();
                 Doc = new HtmlDocument();
                 Doc.LoadHtml(Html);
             }
