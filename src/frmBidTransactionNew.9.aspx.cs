@@ -34,13 +34,19 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
 
     /// <summary>
     /// Mono's RadioButtonList renders a disabled item (the cheque mode of a client) as enabled:
-    /// the disabled payment modes are marked disabled in the markup here.
+    /// the disabled payment modes are marked disabled in the markup here, and so are the bid types
+    /// that the selected category does not allow (BindCategryDetails), which change with it.
     /// </summary>
     protected override void OnPreRender(EventArgs e)
     {
         base.OnPreRender(e);
         foreach (ListItem item in rblPaymentMode.Items)
             if (!item.Enabled)
+                item.Attributes["disabled"] = "disabled";
+        foreach (ListItem item in rblBidType.Items)
+            if (item.Enabled)
+                item.Attributes.Remove("disabled");
+            else
                 item.Attributes["disabled"] = "disabled";
     }
 
