@@ -241,3 +241,25 @@ INSERT INTO tblBids (nApplicationNo, nRevisionNo, sIPOCode, dtEntered, nBidMode,
         '456789', '400240015', 'B001', date('now', 'localtime'), NULL, NULL, NULL, NULL, NULL, NULL,
         '', 'ADMIN', 'HO', '', 'HO', '0', 'HO', 'Suresh', 'Iyer',
         'IND', 1, 'BRK01', 'SB01', 'AFZPI7788Q', '9 Residency Road, Bengaluru 560025', '', '', 'IN300200', 'Kotak Securities Ltd', '87654321', '', 0);
+-- 10000000 of C1001 on ALPHAIPO, already revised once (revision 1, pending, one bid, ASBA, CDSL
+-- beneficiary): a further revision goes through the retail modify flags (VerifyQtyPrice). Its number
+-- is below 10000001, so new applications still take 10000003 onwards.
+INSERT INTO tblBids (nApplicationNo, nRevisionNo, sIPOCode, dtEntered, nBidMode, bManualClient, bExternalApplication, sHdSearch,
+    nBidType, nPaymentMode, nExchange, sBidStatus, nQuantity1, dPrice1, dDiscount1, dPayableAmt1, nQuantity2, dPrice2, dDiscount2, dPayableAmt2,
+    nQuantity3, dPrice3, dDiscount3, dPayableAmt3, nTotalBids, nBestBid, dBestBidAmount, dMarginAmount, dPayableAmount, dBidAmount,
+    sChequeNo, sMICRCode, sChequeBranch, dtChequeDate, sASBALocationCode, sASBALocationName, sASBABankCode, sASBABankName, sASBABranchName, sASBAAccountNo,
+    sPGReferenceNo, sBidEnteredByClientId, sBidEnteredByGroupId, sClientId, sGroupId, sWAUserId, sBranchCode, sFirstName, sLastName,
+    sClientType, nIPOCategoryCode, sBrokerCode, sSubBrokerCode, sPAN, sAddress1, sCustodianCode, sUCC, sDPId, sDPIdName, sBeneficiaryId, sDPRemark, bODINUser,
+    nPreviousPaymentMode, sPreviousPGRefNo, dPreviousMarginAmt) VALUES
+    (10000000, 0, 'ALPHAIPO', datetime('now', 'localtime', 'start of day', '+4 minutes'), 1, 0, 0, NULL,
+        1, 3, 0, 'P', 30, 104, 5.2, 2964, 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 3120, 2964, 2964, 2964,
+        NULL, NULL, NULL, NULL, 'SBI01', 'Pune', 'SBI', 'State Bank of India', 'Camp', '30012345678',
+        '', 'C1001', 'HO', 'C1001', 'HO', NULL, 'HO', 'Ravi', 'Kumar',
+        'IND', 1, '', 'SB01', 'ABCPK1234F', '12 MG Road, Fort, Mumbai 400001', '', '', '12081600', 'ICICI Securities Ltd', '1208160012345678', 'Joint', 0,
+        NULL, NULL, NULL),
+    (10000000, 1, 'ALPHAIPO', datetime('now', 'localtime', 'start of day', '+5 minutes'), 2, 0, 0, NULL,
+        1, 3, 0, 'P', 40, 106, 5.3, 4028, 0, 0, 0, 0, 0, 0, 0, 0, 1, 1, 4240, 4028, 4028, 4028,
+        NULL, NULL, NULL, NULL, 'SBI01', 'Pune', 'SBI', 'State Bank of India', 'Camp', '30012345678',
+        '', 'C1001', 'HO', 'C1001', 'HO', NULL, 'HO', 'Ravi', 'Kumar',
+        'IND', 1, '', 'SB01', 'ABCPK1234F', '12 MG Road, Fort, Mumbai 400001', '', '', '12081600', 'ICICI Securities Ltd', '1208160012345678', 'Joint', 0,
+        3, '', 2964);
