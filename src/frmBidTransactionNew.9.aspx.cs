@@ -48,6 +48,25 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                 item.Attributes.Remove("disabled");
             else
                 item.Attributes["disabled"] = "disabled";
+        MarkDisabledLists(this);
+    }
+
+    /// <summary>
+    /// Mono renders a DropDownList with Enabled false with the aspNetDisabled class only, so the
+    /// browser lets it be changed and posts it (the category, client type and beneficiary that
+    /// DisableAllFields locks on a saved bid): the disabled attribute is written here.
+    /// </summary>
+    private static void MarkDisabledLists(Control parent)
+    {
+        foreach (Control control in parent.Controls)
+        {
+            DropDownList list = control as DropDownList;
+            if (list != null && list.Enabled)
+                list.Attributes.Remove("disabled");
+            else if (list != null)
+                list.Attributes["disabled"] = "disabled";
+            MarkDisabledLists(control);
+        }
     }
 
     private static void ShowPaymentPart(CssStyleCollection style, bool bShow)
