@@ -26,12 +26,12 @@ namespace BidEntry.Tests
             Assert.Equal(HttpStatusCode.OK, b.Status);
         }
 
-        // Enabled = false as the server rendered it: the disabled attribute, or Mono's aspNetDisabled class on a select.
+        // Disabled in the browser (a radio list: its first item).
         static bool Locked(Browser b, string id)
         {
             HtmlNode node = b.Find(id);
             if (node.Name != "input" && node.Name != "select") node = node.SelectSingleNode(".//input") ?? node;
-            return node.Attributes["disabled"] != null || node.GetAttributeValue("class", "").Contains("aspNetDisabled");
+            return node.Attributes["disabled"] != null;
         }
 
         static string Messages(Browser b)
