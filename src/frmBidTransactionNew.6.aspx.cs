@@ -386,6 +386,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
         rblBidType.SelectedValue = objTransaction.BidType.ToString();
         hdnPrevPayMode.Value = objTransaction.PaymentMode.ToString();
         hdBidStatus.Value = objTransaction.BidStatus;
+        hdnRevNo.Value = hdRevision.Value;
         if ((TransactionPaymentMode)objTransaction.PaymentMode == TransactionPaymentMode.CHEQUE)
         {
             if (GenericConfigManager.IsAdminUser)

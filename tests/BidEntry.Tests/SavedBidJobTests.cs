@@ -102,6 +102,10 @@ namespace BidEntry.Tests
             b.Post("txtQty1", "txtQty1", "5").Post("txtPrice1", "txtPrice1", "107").Post("btnBid", "chkAgree", "on");
             Assert.Equal("", Messages(b));
             Assert.StartsWith(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx", b.Location);
+
+            // Back from the summary, the rebuilt revision is checked against the flags again.
+            b.Follow().Post("btnModify").Follow().Post("txtQty1", "txtQty1", "3").Post("btnBid", "chkAgree", "on");
+            Assert.Contains("Lower Bid Quantity Revision is not allowed", Messages(b));
         }
 
         // J9: View locks every field of the saved bid, disables Bid and leaves Back.
