@@ -31,15 +31,16 @@ CREATE TABLE tblIPOMaster (sIPOCode TEXT PRIMARY KEY, sIPOName TEXT NOT NULL, nO
 CREATE TABLE tblIPOExchange (sIPOCode TEXT NOT NULL, nExchangeID INTEGER NOT NULL, sExchangeCode TEXT NOT NULL);
 -- One row an investor category of an offer: 1 retail, 2 NIB, 3 QIB, 4 employee, 99 non-custodian.
 -- Flags: sMarginFlag/sDiscountFlag '1' = percentage; bManual/bCutOff/bPartial the bid types allowed;
--- nModifyFlag/nModifyQtyFlag/nModifyPriceFlag as ModificationStatus (0 none, 1 price only, 2 quantity only).
+-- nModifyFlag/nModifyQtyFlag/nModifyPriceFlag as ModificationStatus (0 none, 1 price only, 2 quantity only);
+-- nDisclosed*Flag 1 shows that figure of an offer for sale as "Non-Disclosed".
 CREATE TABLE tblIPOCategory (sIPOCode TEXT NOT NULL, nAppCategoryCode INTEGER NOT NULL, sAppShortDesc TEXT NOT NULL,
     dFloorPrice DOUBLE, dCapPrice DOUBLE, dtStartDate TEXT, dtEndDate TEXT,
     sMarginFlag TEXT, dMargin DOUBLE, sDiscountFlag TEXT, dDiscount DOUBLE,
     dMinAmount DOUBLE, dMaxAmount DOUBLE, nMaxBidQty INTEGER, dPartialPrice DOUBLE,
     bManual INTEGER, bCutOff INTEGER, bPartial INTEGER,
     nModifyFlag INTEGER, nModifyQtyFlag INTEGER, nModifyPriceFlag INTEGER,
-    nDisclosedMaxAmtFlag INTEGER DEFAULT 1, nDisclosedMinAmtFlag INTEGER DEFAULT 1,
-    nDisclosedFloorFlag INTEGER DEFAULT 1, nDisclosedCapFlag INTEGER DEFAULT 1,
+    nDisclosedMaxAmtFlag INTEGER DEFAULT 0, nDisclosedMinAmtFlag INTEGER DEFAULT 0,
+    nDisclosedFloorFlag INTEGER DEFAULT 0, nDisclosedCapFlag INTEGER DEFAULT 0,
     PRIMARY KEY (sIPOCode, nAppCategoryCode));
 -- Client types allowed in a category of an offer; bDefault marks the one preselected.
 CREATE TABLE tblIPOClientTypeMap (sIPOCode TEXT NOT NULL, nAppCategoryCode INTEGER NOT NULL,
@@ -160,7 +161,7 @@ INSERT INTO tblIPOCategory (sIPOCode, nAppCategoryCode, sAppShortDesc, dFloorPri
     ('BETAFIX', 2, 'NIB', 50, 50, datetime('now', 'localtime', 'start of day'), datetime('now', 'localtime', 'start of day', '+2 days', '+17 hours'),
         '1', 100, '0', 0, 200001, 0, 100000, 0, 1, 0, 0, 0, 1, 0, 0, 0, 0, 0),
     ('GAMMAOFS', 99, 'NonCustodian', 250, 300, datetime('now', 'localtime', 'start of day'), datetime('now', 'localtime', 'start of day', '+1 days', '+15 hours', '+30 minutes'),
-        '1', 100, '0', 0, 10000, 200000, 100000, 0, 1, 0, 0, 0, 1, 1, 1, 0, 0, 1),
+        '1', 100, '0', 0, 10000, 200000, 100000, 0, 1, 0, 0, 0, 1, 1, 0, 0, 0, 0),
     ('DELTAFPO', 1, 'Retail', 400, 420, datetime('now', 'localtime', 'start of day', '+7 days', '+10 hours'), datetime('now', 'localtime', 'start of day', '+10 days', '+17 hours'),
         '1', 100, '0', 0, 0, 200000, 470, 410, 1, 1, 1, 0, 1, 1, 0, 0, 0, 0),
     ('DELTAFPO', 2, 'NIB', 400, 420, datetime('now', 'localtime', 'start of day', '+7 days', '+10 hours'), datetime('now', 'localtime', 'start of day', '+10 days', '+17 hours'),

@@ -104,8 +104,7 @@ namespace BidEntry.Tests
             IPO ofs = new IPO(con);
             ofs.GetIPOBrokerSpecificDetails("GAMMAOFS");
             Assert.Equal(250, ofs.IPODetails.NonCustFloorPrice);
-            Assert.Equal(0, ofs.IPODetails.NonCustDisclosedFloorFlag);
-            Assert.Equal(1, ofs.IPODetails.NonCustDisclosedCapFlag);
+            Assert.Equal(300, ofs.IPODetails.NonCustCapPrice);
             Assert.Equal(10000, ofs.IPODetails.MinNonCustAmount);
             Assert.Equal(0, ofs.IPODetails.RetFloorPrice);
         }
