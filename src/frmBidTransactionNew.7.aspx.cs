@@ -391,6 +391,7 @@ public partial class IPO_frmBidTransactionNew : BasePage
         {
             // Clear the existing lot and qty values first.
             lblResutLots.Text = string.Empty;
+            lblResutQty.Text = string.Empty;
 
             // Nothing is worked out unless the calculator price passes validation; the lots label
             // then stays empty.

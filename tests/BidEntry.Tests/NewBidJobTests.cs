@@ -115,7 +115,7 @@ namespace BidEntry.Tests
             foreach (string price in new[] { "99", "111", "104.5" })
             {
                 b.Post("txtCalcPrice", "txtCalcPrice", price);
-                Assert.Equal("", b.Value("lblResutLots"));
+                Assert.Equal(new[] { "", "" }, new[] { "lblResutLots", "lblResutQty" }.Select(b.Value));
             }
         }
 
