@@ -45,6 +45,24 @@ namespace FT.GenericBL
             return ds;
         }
 
+        // A response with the tables of the statements (as GetDataSet), ResponseStatus true; on an
+        // error ResponseStatus false and the message failure + ": " + the error's message.
+        public static GenericResponse Query(string conString, string failure, string sql, params object[] values)
+        {
+            GenericResponse objResponse = new GenericResponse();
+            try
+            {
+                objResponse.ResponseDataset = GetDataSet(conString, sql, values);
+                objResponse.ResponseStatus = true;
+            }
+            catch (Exception ex)
+            {
+                objResponse.ResponseStatus = false;
+                objResponse.Messages.Add(failure + ": " + ex.Message);
+            }
+            return objResponse;
+        }
+
         public static DataTable GetTable(string conString, string sql, params object[] values)
         {
             return GetDataSet(conString, sql, values).Tables[0];

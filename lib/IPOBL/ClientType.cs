@@ -33,22 +33,11 @@ namespace FT.IPOBL
         // T0: sClientTypeName, sClientTypeCode mapped to one category of the offer, the default first.
         public GenericResponse GetMappedClientTypeList(int categoryCode, string ipoCode, bool flag)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(conString,
-                    "SELECT t.sClientTypeName, t.sClientTypeCode FROM tblIPOClientTypeMap m " +
-                    "JOIN tblClientTypes t ON t.sClientTypeCode = m.sClientTypeCode " +
-                    "WHERE m.sIPOCode = @p0 AND m.nAppCategoryCode = @p1 ORDER BY m.bDefault DESC, t.sClientTypeName",
-                    ipoCode, categoryCode);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Client types of offer " + ipoCode + " could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(conString, "Client types of offer " + ipoCode + " could not be read",
+                "SELECT t.sClientTypeName, t.sClientTypeCode FROM tblIPOClientTypeMap m " +
+                "JOIN tblClientTypes t ON t.sClientTypeCode = m.sClientTypeCode " +
+                "WHERE m.sIPOCode = @p0 AND m.nAppCategoryCode = @p1 ORDER BY m.bDefault DESC, t.sClientTypeName",
+                ipoCode, categoryCode);
         }
 
         // The category by its name (sAppShortDesc).
@@ -67,26 +56,15 @@ namespace FT.IPOBL
         // default code, or "") and sClientTypeCode "code,code".
         private GenericResponse GetClientTypeMappedList(string ipoCode, string categoryFilter, object category)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(conString,
-                    "SELECT * FROM (SELECT group_concat(sClientTypeCode || '|' || sClientTypeName) AS ClientTypeCodeName, " +
-                    "IFNULL(MAX(CASE WHEN bDefault = 1 THEN sClientTypeCode END), '') AS sDefault, group_concat(sClientTypeCode) AS sClientTypeCode " +
-                    "FROM (SELECT m.sClientTypeCode, t.sClientTypeName, MAX(m.bDefault) AS bDefault FROM tblIPOClientTypeMap m " +
-                    "JOIN tblClientTypes t ON t.sClientTypeCode = m.sClientTypeCode " +
-                    "JOIN tblIPOCategory c ON c.sIPOCode = m.sIPOCode AND c.nAppCategoryCode = m.nAppCategoryCode " +
-                    "WHERE m.sIPOCode = @p0 AND " + categoryFilter + " GROUP BY m.sClientTypeCode, t.sClientTypeName ORDER BY t.sClientTypeName)) " +
-                    "WHERE ClientTypeCodeName IS NOT NULL",
-                    ipoCode, category);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Client types of offer " + ipoCode + " could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(conString, "Client types of offer " + ipoCode + " could not be read",
+                "SELECT * FROM (SELECT group_concat(sClientTypeCode || '|' || sClientTypeName) AS ClientTypeCodeName, " +
+                "IFNULL(MAX(CASE WHEN bDefault = 1 THEN sClientTypeCode END), '') AS sDefault, group_concat(sClientTypeCode) AS sClientTypeCode " +
+                "FROM (SELECT m.sClientTypeCode, t.sClientTypeName, MAX(m.bDefault) AS bDefault FROM tblIPOClientTypeMap m " +
+                "JOIN tblClientTypes t ON t.sClientTypeCode = m.sClientTypeCode " +
+                "JOIN tblIPOCategory c ON c.sIPOCode = m.sIPOCode AND c.nAppCategoryCode = m.nAppCategoryCode " +
+                "WHERE m.sIPOCode = @p0 AND " + categoryFilter + " GROUP BY m.sClientTypeCode, t.sClientTypeName ORDER BY t.sClientTypeName)) " +
+                "WHERE ClientTypeCodeName IS NOT NULL",
+                ipoCode, category);
         }
     }
 }

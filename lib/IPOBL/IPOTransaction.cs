@@ -11,23 +11,12 @@ namespace FT.IPOBL
         // T0: the other applications (latest revision) of the offer that carry the PAN.
         public GenericResponse GetDuplicatePANDetails(string ipoWebConString, string ipoCode, string pan, string applicationNo)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(ipoWebConString,
-                    "SELECT b.nApplicationNo, b.sIPOCode, b.sPAN, b.sFirstName, b.sLastName, b.sClientId, b.sGroupId, b.nIPOCategoryCode, " +
-                    "b.nQuantity1, b.dPrice1, b.dBidAmount, b.sBidStatus, b.dtEntered FROM tblBids b " +
-                    "WHERE b.sIPOCode = @p0 AND UPPER(b.sPAN) = @p1 AND CAST(b.nApplicationNo AS TEXT) <> @p2 " +
-                    "AND b.nRevisionNo = (SELECT MAX(r.nRevisionNo) FROM tblBids r WHERE r.nApplicationNo = b.nApplicationNo) ORDER BY b.nApplicationNo",
-                    ipoCode, (pan ?? string.Empty).ToUpper(), (applicationNo ?? string.Empty).Trim());
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Applications with PAN " + pan + " could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(ipoWebConString, "Applications with PAN " + pan + " could not be read",
+                "SELECT b.nApplicationNo, b.sIPOCode, b.sPAN, b.sFirstName, b.sLastName, b.sClientId, b.sGroupId, b.nIPOCategoryCode, " +
+                "b.nQuantity1, b.dPrice1, b.dBidAmount, b.sBidStatus, b.dtEntered FROM tblBids b " +
+                "WHERE b.sIPOCode = @p0 AND UPPER(b.sPAN) = @p1 AND CAST(b.nApplicationNo AS TEXT) <> @p2 " +
+                "AND b.nRevisionNo = (SELECT MAX(r.nRevisionNo) FROM tblBids r WHERE r.nApplicationNo = b.nApplicationNo) ORDER BY b.nApplicationNo",
+                ipoCode, (pan ?? string.Empty).ToUpper(), (applicationNo ?? string.Empty).Trim());
         }
 
         // Writes the table as CSV (a header line of the column names) at the path.

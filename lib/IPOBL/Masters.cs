@@ -14,21 +14,10 @@ namespace FT.IPOBL
         // T0: nRegistrarID, sRegistrarName, sShortName; an empty filter matches every registrar.
         public GenericResponse GetRegistrar(string registrarName, string shortName)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(conString,
-                    "SELECT nRegistrarID, sRegistrarName, sShortName FROM tblRegistrars " +
-                    "WHERE (@p0 = '' OR sRegistrarName = @p0) AND (@p1 = '' OR sShortName = @p1) ORDER BY sRegistrarName",
-                    registrarName ?? string.Empty, shortName ?? string.Empty);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Registrars could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(conString, "Registrars could not be read",
+                "SELECT nRegistrarID, sRegistrarName, sShortName FROM tblRegistrars " +
+                "WHERE (@p0 = '' OR sRegistrarName = @p0) AND (@p1 = '' OR sShortName = @p1) ORDER BY sRegistrarName",
+                registrarName ?? string.Empty, shortName ?? string.Empty);
         }
     }
 
@@ -41,20 +30,9 @@ namespace FT.IPOBL
         // T0: sCustodianCode, sCustodianName; an empty code gives every custodian.
         public GenericResponse GetCustodian(string custodianCode, string action)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(conString,
-                    "SELECT sCustodianCode, sCustodianName FROM tblCustodians WHERE @p0 = '' OR sCustodianCode = @p0 ORDER BY sCustodianCode",
-                    custodianCode ?? string.Empty);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Custodians could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(conString, "Custodians could not be read",
+                "SELECT sCustodianCode, sCustodianName FROM tblCustodians WHERE @p0 = '' OR sCustodianCode = @p0 ORDER BY sCustodianCode",
+                custodianCode ?? string.Empty);
         }
     }
 
@@ -63,19 +41,8 @@ namespace FT.IPOBL
         // T0: sAppShortDesc, nAppCategoryCode of the offer's investor categories.
         public static GenericResponse GetFPOApplicationCategory(string ipoWebConString, string ipoCode)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(ipoWebConString,
-                    "SELECT sAppShortDesc, nAppCategoryCode FROM tblIPOCategory WHERE sIPOCode = @p0 ORDER BY nAppCategoryCode", ipoCode);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Categories of offer " + ipoCode + " could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(ipoWebConString, "Categories of offer " + ipoCode + " could not be read",
+                "SELECT sAppShortDesc, nAppCategoryCode FROM tblIPOCategory WHERE sIPOCode = @p0 ORDER BY nAppCategoryCode", ipoCode);
         }
     }
 
@@ -92,19 +59,8 @@ namespace FT.IPOBL
         // T0: sBankName, sBankId of the active cheque banks.
         public static GenericResponse GetActivebanks(string webAdminConString)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(webAdminConString,
-                    "SELECT sBankName, sBankId FROM tblBanks WHERE bActive = @p0 ORDER BY sBankName", 1);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Banks could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(webAdminConString, "Banks could not be read",
+                "SELECT sBankName, sBankId FROM tblBanks WHERE bActive = @p0 ORDER BY sBankName", 1);
         }
 
         // A new session key of the user for the payment gateway, kept in tblSessions.

@@ -68,20 +68,9 @@ namespace FT.IPOBL
         // T0: one row a category of the offer; column 0 (sClientTypeCode) the comma list of its client types.
         public static GenericResponse GetClientTypeforIPO(string ipoWebConString, string ipoCode)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(ipoWebConString,
-                    "SELECT group_concat(sClientTypeCode) AS sClientTypeCode, nAppCategoryCode FROM tblIPOClientTypeMap " +
-                    "WHERE sIPOCode = @p0 GROUP BY nAppCategoryCode ORDER BY nAppCategoryCode", ipoCode);
-                objResponse.ResponseStatus = true;
-            }
-            catch (Exception ex)
-            {
-                objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("Client types of offer " + ipoCode + " could not be read: " + ex.Message);
-            }
-            return objResponse;
+            return DataAccess.Query(ipoWebConString, "Client types of offer " + ipoCode + " could not be read",
+                "SELECT group_concat(sClientTypeCode) AS sClientTypeCode, nAppCategoryCode FROM tblIPOClientTypeMap " +
+                "WHERE sIPOCode = @p0 GROUP BY nAppCategoryCode ORDER BY nAppCategoryCode", ipoCode);
         }
 
         // Fills the object and its User from the latest revision of the application, in rupees.

@@ -127,19 +127,12 @@ namespace FT.IPOBL
         // T0: sNSEUCC, sBSEUCC of the client ("" = none); a client without UCCs answers false.
         public GenericResponse GetClientUCCDetails(string clientId, string groupId, string webAdminConString)
         {
-            GenericResponse objResponse = new GenericResponse();
-            try
-            {
-                objResponse.ResponseDataset = DataAccess.GetDataSet(webAdminConString,
-                    "SELECT sNSEUCC, sBSEUCC FROM tblClientUCC WHERE sClientId = @p0 AND sGroupId = @p1", clientId, groupId);
-                objResponse.ResponseStatus = objResponse.ResponseDataset.Tables[0].Rows.Count > 0;
-                if (!objResponse.ResponseStatus)
-                    objResponse.Messages.Add("Client " + clientId + " has no UCC.");
-            }
-            catch (Exception ex)
+            GenericResponse objResponse = DataAccess.Query(webAdminConString, "UCC of client " + clientId + " could not be read",
+                "SELECT sNSEUCC, sBSEUCC FROM tblClientUCC WHERE sClientId = @p0 AND sGroupId = @p1", clientId, groupId);
+            if (objResponse.ResponseStatus && objResponse.ResponseDataset.Tables[0].Rows.Count == 0)
             {
                 objResponse.ResponseStatus = false;
-                objResponse.Messages.Add("UCC of client " + clientId + " could not be read: " + ex.Message);
+                objResponse.Messages.Add("Client " + clientId + " has no UCC.");
             }
             return objResponse;
         }
