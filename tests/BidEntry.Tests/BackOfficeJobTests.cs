@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace BidEntry.Tests
@@ -21,21 +19,10 @@ namespace BidEntry.Tests
             return b.Get(url);
         }
 
-        static Browser Go(Browser b, string clientId) { return b.Post("btnGo", "ClientIdSearchUC$ddlGroupId", "HO", "ClientIdSearchUC$txtClientId", clientId); }
-
-        // The text of the page's customised error box ("" when none).
-        static string Message(Browser b)
-        {
-            var box = b.Doc.DocumentNode.SelectSingleNode("//div[contains(@class,'customizederror')]");
-            return box == null ? "" : WebUtility.HtmlDecode(box.InnerText).Trim();
-        }
-
         static bool Shown(Browser b, string id) { return b.Doc.GetElementbyId(id) != null; }
-        static bool Disabled(Browser b, string id)
-        {
-            var n = b.Find(id);
-            return n.Attributes["disabled"] != null || n.GetAttributeValue("class", "").Contains("aspNetDisabled");
-        }
+
+        // Disabled, or greyed out by Mono's aspNetDisabled class.
+        static bool DisabledOrGreyed(Browser b, string id) { return b.Disabled(id) || b.Find(id).GetAttributeValue("class", "").Contains("aspNetDisabled"); }
 
         // Ticks walk-in and searches a walk-in client by PAN (ddlSearch P).
         static Browser WalkInByPan(Browser b, string pan)
@@ -57,8 +44,8 @@ namespace BidEntry.Tests
         [Fact]
         public void GoFillsARegisteredClientAndEnablesBid()
         {
-            Browser b = Go(Admin(), "C1001");
-            Assert.Equal("", Message(b));
+            Browser b = Admin().Go("C1001");
+            Assert.Equal("", b.Messages());
             Assert.Equal("Ravi Kumar", b.Value("txtClientName"));
             Assert.Equal("ABCPK1234F", b.Value("txtPanNo"));
             Assert.Equal("12 MG Road, Fort, Mumbai 400001", b.Value("txtAddress"));
@@ -67,24 +54,24 @@ namespace BidEntry.Tests
             Assert.Equal("IN300100", b.Value("ddlDPId"));
             Assert.Equal("250000.00", b.Value("lblAvailAmt"));
             Assert.Equal("IND", b.Value("ddlClientType"));
-            Assert.True(Disabled(b, "ddlClientType"));
-            Assert.False(Disabled(b, "btnBid"));
+            Assert.True(DisabledOrGreyed(b, "ddlClientType"));
+            Assert.False(DisabledOrGreyed(b, "btnBid"));
         }
 
         // J10's refusals: each rule of Go answers with its message and keeps Bid shut where Go shuts it.
         [Fact]
         public void GoRefusesInactiveUnmappedOrUnstartedCases()
         {
-            Browser b = Go(Admin(), "C1003");
-            Assert.Equal("Inactive client cannot place bid.", Message(b));
-            Assert.True(Disabled(b, "btnBid"));
-            Assert.Equal("The IPO product is not enabled for this client, so a bid cannot be placed.", Message(Go(Admin(), "C1004")));
-            Assert.Equal("Selected Client Type is not Mapped with this IPO/FPO, so Bid Entry is not allowed", Message(Go(Admin(), "C1005")));
-            b = Go(Admin("/IPO/frmBidTransactionNew.aspx?IPOCode=GAMMAOFS&BidMode=1&Revision=&OfferType=3"), "C1008");
-            Assert.Equal("The client has no UCC for the exchanges, so an OFS bid cannot be placed.", Message(b));
-            b = Go(Admin("/IPO/frmBidTransactionNew.aspx?IPOCode=DELTAFPO&BidMode=1&Revision=&OfferType=2"), "C1001");
-            Assert.Equal("Bid can be submitted only on or after the Start date", Message(b));
-            Assert.True(Disabled(b, "btnBid"));
+            Browser b = Admin().Go("C1003");
+            Assert.Equal("Inactive client cannot place bid.", b.Messages());
+            Assert.True(DisabledOrGreyed(b, "btnBid"));
+            Assert.Equal("The IPO product is not enabled for this client, so a bid cannot be placed.", Admin().Go("C1004").Messages());
+            Assert.Equal("Selected Client Type is not Mapped with this IPO/FPO, so Bid Entry is not allowed", Admin().Go("C1005").Messages());
+            b = Admin("/IPO/frmBidTransactionNew.aspx?IPOCode=GAMMAOFS&BidMode=1&Revision=&OfferType=3").Go("C1008");
+            Assert.Equal("The client has no UCC for the exchanges, so an OFS bid cannot be placed.", b.Messages());
+            b = Admin("/IPO/frmBidTransactionNew.aspx?IPOCode=DELTAFPO&BidMode=1&Revision=&OfferType=2").Go("C1001");
+            Assert.Equal("Bid can be submitted only on or after the Start date", b.Messages());
+            Assert.True(DisabledOrGreyed(b, "btnBid"));
         }
 
         // J11: a new walk-in client typed in, with an application number of 8 digits, reaches the
@@ -94,7 +81,7 @@ namespace BidEntry.Tests
         {
             Browser b = Admin().Post("chkWalkinClient", "chkWalkinClient", "on");
             Assert.Equal("on", b.Value("chkWalkinClient"));
-            Assert.True(Disabled(b, "chkExternalApp") && b.Value("chkExternalApp") == "on");
+            Assert.True(DisabledOrGreyed(b, "chkExternalApp") && b.Value("chkExternalApp") == "on");
             Assert.False(Shown(b, "ClientIdSearchUC_txtClientId") || Shown(b, "btnGo"));
             Assert.Equal("S", b.Value("ddlSearch"));
             Assert.NotNull(b.Find("ddlClientType").SelectSingleNode("option[@value='CO']"));
@@ -102,12 +89,8 @@ namespace BidEntry.Tests
                 "txtPanNo", "KQRPT4321B", "txtAddress", "1 Ring Road, Delhi", "ddlClientType", "IND");
             Assert.Equal(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx?Revision=&OfferType=1", b.Location);
             Assert.Contains("The bid is saved. Application no 61100001", b.Follow().Post("btnConfirm").Html);
-            using (var con = new SqliteConnection(site.DbConString))
-            {
-                con.Open();
-                var cmd = new SqliteCommand("SELECT bManualClient || bExternalApplication || '|' || sPAN || '|' || sDPId || sBeneficiaryId FROM tblBids WHERE nApplicationNo = 61100001", con);
-                Assert.Equal("11|KQRPT4321B|IN30050011223344", cmd.ExecuteScalar());
-            }
+            Assert.Equal("11|KQRPT4321B|IN30050011223344",
+                site.Scalar("SELECT bManualClient || bExternalApplication || '|' || sPAN || '|' || sDPId || sBeneficiaryId FROM tblBids WHERE nApplicationNo = 61100001"));
         }
 
         // J11's search: by PAN and by beneficiary id a known walk-in fills the form, "Other" opens the
@@ -127,7 +110,7 @@ namespace BidEntry.Tests
             Assert.Equal("IN30020087654321", b.Value("txtBeneficiaryId_R"));
 
             b = WalkInByPan(Admin(), "ZZZPZ9999Z");
-            Assert.Equal("No walk-in client with PAN ZZZPZ9999Z is known.", Message(b));
+            Assert.Equal("No walk-in client with PAN ZZZPZ9999Z is known.", b.Messages());
             Assert.Equal("", b.Value("txtClientName"));
         }
 
@@ -137,16 +120,16 @@ namespace BidEntry.Tests
         public void ApplicationNumberBoxFollowsTheBoxesAndItsLength()
         {
             Browser b = Admin().Post("chkExternalApp", "chkExternalApp", "on", "txtApplicationNo", "123");
-            Assert.False(Disabled(b, "txtApplicationNo"));
+            Assert.False(DisabledOrGreyed(b, "txtApplicationNo"));
             Assert.Equal("", b.Value("txtApplicationNo"));
 
             b = Admin().Post("chkWalkinClient", "chkWalkinClient", "on").Post("chkWalkinClient", "chkWalkinClient", null);
             Assert.True(Shown(b, "ClientIdSearchUC_txtClientId") && Shown(b, "btnGo") && !Shown(b, "ddlSearch"));
-            Assert.True(b.Value("chkExternalApp") == null && Disabled(b, "txtApplicationNo"));
+            Assert.True(b.Value("chkExternalApp") == null && DisabledOrGreyed(b, "txtApplicationNo"));
 
             b = Bid(WalkInByPan(Admin(), "AFZPI7788Q"), "6110002");
             Assert.Null(b.Location);
-            Assert.Contains("Please enter a valid Application No of 8 digits.", Message(b));
+            Assert.Contains("Please enter a valid Application No of 8 digits.", b.Messages());
         }
 
         // J12: a walk-in bid on a PAN that already bid in the offer asks first; Details downloads the

@@ -95,6 +95,26 @@ namespace BidEntry.Tests
             return HttpUtility.HtmlDecode(node.InnerText);
         }
 
+        // The messages of the page's error boxes (div.customizederror), "" when none: each item
+        // ("<li>") one entry, the entries joined by " | ".
+        public string Messages()
+        {
+            var boxes = Doc.DocumentNode.SelectNodes("//div[contains(@class,'customizederror')]");
+            return boxes == null ? "" : string.Join(" | ", boxes.SelectMany(box => Regex.Split(box.InnerHtml, "<li>"))
+                .Select(m => HttpUtility.HtmlDecode(Regex.Replace(m, "<[^>]+>", "")).Trim()).Where(m => m != ""));
+        }
+
+        // Disabled in the browser: the control (of a radio list its first item) has the disabled attribute.
+        public bool Disabled(string id)
+        {
+            HtmlNode node = Find(id);
+            if (node.Name != "input" && node.Name != "select") node = node.SelectSingleNode(".//input") ?? node;
+            return node.Attributes["disabled"] != null;
+        }
+
+        // The back office's Go: looks up the client of group HO.
+        public Browser Go(string clientId) { return Post("btnGo", "ClientIdSearchUC$ddlGroupId", "HO", "ClientIdSearchUC$txtClientId", clientId); }
+
         // A control by ID, or an input by name.
         public HtmlNode Find(string idOrName)
         {

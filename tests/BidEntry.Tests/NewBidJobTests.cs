@@ -1,7 +1,7 @@
+using System.Data;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace BidEntry.Tests
@@ -30,18 +30,8 @@ namespace BidEntry.Tests
             b.Post("txtPrice" + row, "txtPrice" + row, price);
         }
 
-        // The page's customised error box ("" when none) and the validation summary.
-        static string Message(Browser b)
-        {
-            var box = b.Doc.DocumentNode.SelectSingleNode("//div[contains(@class,'customizederror')]");
-            return box == null ? "" : Regex.Replace(WebDecode(box.InnerText), @"\s+", " ").Trim();
-        }
-
-        static string Summary(Browser b) { return Regex.Replace(WebDecode(b.Find("vsTransaction").InnerText), @"\s+", " ").Trim(); }
-
-        static string WebDecode(string s) { return System.Web.HttpUtility.HtmlDecode(s); }
-
-        static bool Disabled(Browser b, string id) { return b.Find(id).Attributes["disabled"] != null; }
+        // The validation summary.
+        static string Summary(Browser b) { return Regex.Replace(System.Web.HttpUtility.HtmlDecode(b.Find("vsTransaction").InnerText), @"\s+", " ").Trim(); }
 
         // J2: market lot 10, 5 lots at 100 with the retail 5 % discount: 50 shares, 5000.00, payable
         // 4750.00; the margin (100 % less the discount) and the payable amount follow the best row.
@@ -67,13 +57,13 @@ namespace BidEntry.Tests
             b.Post("rblBidType_1", "rblBidType", "2");
             Assert.Equal("110.00", b.Value("txtPrice1"));
             Assert.Equal("", b.Value("txtQty2"));
-            Assert.True(Disabled(b, "txtPrice1") && Disabled(b, "txtQty2") && Disabled(b, "txtPrice3"));
+            Assert.True(b.Disabled("txtPrice1") && b.Disabled("txtQty2") && b.Disabled("txtPrice3"));
             b.Post("rblBidType_2", "rblBidType", "3");
             Assert.Equal("105.00", b.Value("txtPrice1"));
             b.Post("rblBidType_0", "rblBidType", "1");
-            Assert.False(Disabled(b, "txtPrice1") || Disabled(b, "txtQty2") || Disabled(b, "txtPrice3"));
+            Assert.False(b.Disabled("txtPrice1") || b.Disabled("txtQty2") || b.Disabled("txtPrice3"));
             b.Post("ddlIPOCategory", "ddlIPOCategory", "2");
-            Assert.Equal(new[] { false, true, true }, new[] { "rblBidType_0", "rblBidType_1", "rblBidType_2" }.Select(id => Disabled(b, id)));
+            Assert.Equal(new[] { false, true, true }, new[] { "rblBidType_0", "rblBidType_1", "rblBidType_2" }.Select(b.Disabled));
         }
 
         // J3: the fixed-price offer BETAFIX keeps one row at its floor price, with no bid type to
@@ -82,11 +72,11 @@ namespace BidEntry.Tests
         public void FixedPriceOfferKeepsOneRowAtTheFloorPrice()
         {
             Browser b = NewBid("BETAFIX");
-            Assert.True(Disabled(b, "rblBidType_1") && Disabled(b, "rblBidType_2"));
+            Assert.True(b.Disabled("rblBidType_1") && b.Disabled("rblBidType_2"));
             b.Post("ddlIPOCategory", "ddlIPOCategory", "2");
             b.Post("txtQty1", "txtQty1", "41");
             Assert.Equal(new[] { "50.00", "4100", "205000.00", "" }, new[] { "txtPrice1", "txtQuantity1", "txtAmt1", "txtQty2" }.Select(b.Value));
-            Assert.True(Disabled(b, "txtPrice1") && Disabled(b, "txtQty2") && Disabled(b, "txtQty3"));
+            Assert.True(b.Disabled("txtPrice1") && b.Disabled("txtQty2") && b.Disabled("txtQty3"));
         }
 
         // J4: NIB rebinds the client types (default CO), clears the rows and totals, shows its
@@ -137,19 +127,11 @@ namespace BidEntry.Tests
             Match saved = Regex.Match(b.Html, @"The bid is saved\. Application no (\d+), revision 0\.");
             Assert.True(saved.Success, b.Html);
             string appNo = saved.Groups[1].Value;
-            using (var con = new SqliteConnection(site.DbConString))
-            {
-                con.Open();
-                var cmd = new SqliteCommand("SELECT sClientId, nIPOCategoryCode, sClientType, nBidType, nPaymentMode, nTotalBids, nQuantity1, dPrice1, dPayableAmt1, " +
-                    "nQuantity2, dPrice2, dPayableAmt2, dBestBidAmount, dMarginAmount, dPayableAmount, sBidStatus FROM tblBids WHERE nApplicationNo = @a", con);
-                cmd.Parameters.AddWithValue("@a", long.Parse(appNo));
-                using (var r = cmd.ExecuteReader())
-                {
-                    Assert.True(r.Read());
-                    Assert.Equal("C1001|1|IND|1|1|2|50|100|4750|30|110|3135|5000|4750|4750|P",
-                        string.Join("|", Enumerable.Range(0, r.FieldCount).Select(i => r.GetValue(i).ToString())));
-                }
-            }
+            DataTable bids = site.Rows("SELECT sClientId, nIPOCategoryCode, sClientType, nBidType, nPaymentMode, nTotalBids, nQuantity1, dPrice1, dPayableAmt1, " +
+                "nQuantity2, dPrice2, dPayableAmt2, dBestBidAmount, dMarginAmount, dPayableAmount, sBidStatus FROM tblBids WHERE nApplicationNo = @p0", long.Parse(appNo));
+            Assert.True(bids.Rows.Count > 0);
+            Assert.Equal("C1001|1|IND|1|1|2|50|100|4750|30|110|3135|5000|4750|4750|P",
+                string.Join("|", bids.Rows[0].ItemArray.Select(v => v.ToString())));
             b.Get("/IPO/frmBidTransactionNew.aspx?IPOCode=ALPHAIPO&BidMode=2&Revision=0&ApplicationNo=" + appNo + "&OfferType=1&BidStatus=P");
             Assert.Equal(new[] { "5", "100", "4750.00", "3", "110" }, new[] { "txtQty1", "txtPrice1", "txtPayableAmt1", "txtQty2", "txtPrice2" }.Select(b.Value));
         }
@@ -165,24 +147,24 @@ namespace BidEntry.Tests
             Assert.Contains("Please enter No. of Lots for Bid 1", Summary(b));
             Row(b, 1, "5", "99");
             b.Post("btnBid", "chkAgree", "on");
-            Assert.Equal("Price 1(Rs.) Per share should be greater than or equal to 100", Message(b));
+            Assert.Equal("Price 1(Rs.) Per share should be greater than or equal to 100", b.Messages());
             b.Post("txtPrice1", "txtPrice1", "100.5");
             b.Post("btnBid", "chkAgree", "on");
-            Assert.Equal("Price 1(Rs.) should be in mulitiples of Tick size 1", Message(b));
+            Assert.Equal("Price 1(Rs.) should be in mulitiples of Tick size 1", b.Messages());
             b.Post("txtPrice1", "txtPrice1", "100");
             b.Post("btnBid", "chkAgree", null);
-            Assert.Equal("Click on I Agree to accept the terms and conditions before placing the bid", Message(b));
+            Assert.Equal("Click on I Agree to accept the terms and conditions before placing the bid", b.Messages());
             // Cut-off is disabled for NIB; posted anyway, the server refuses it.
             b.Post("ddlIPOCategory", "ddlIPOCategory", "2");
             Row(b, 1, "2000", "105");
             b.Post("btnBid", "chkAgree", "on", "rblBidType", "2");
-            Assert.Equal("Cut-Off is allowed only for Retail/EMP client", Message(b));
+            Assert.Equal("Cut-Off is allowed only for Retail/EMP client", b.Messages());
             Assert.Equal(HttpStatusCode.OK, b.Status);
 
             b = NewBid("EPSILONIPO");
             Row(b, 1, "2", "200");
             b.Post("btnBid", "chkAgree", "on");
-            Assert.Equal("Min Lot for Bid is 3", Message(b));
+            Assert.Equal("Min Lot for Bid is 3", b.Messages());
         }
 
         // J7: Modify on the summary returns with Confirm=Y and the form rebuilt from the session:

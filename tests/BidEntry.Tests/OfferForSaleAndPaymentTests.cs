@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using Mono.Data.Sqlite;
 using Xunit;
 
 namespace BidEntry.Tests
@@ -22,27 +21,8 @@ namespace BidEntry.Tests
             return b.Get(url);
         }
 
-        static Browser Go(Browser b, string clientId) { return b.Post("btnGo", "ClientIdSearchUC$ddlGroupId", "HO", "ClientIdSearchUC$txtClientId", clientId); }
-
-        // The messages of the page's error box, each item ("<li>") one entry, joined by " | ".
-        static string Message(Browser b)
-        {
-            var box = b.Doc.DocumentNode.SelectSingleNode("//div[contains(@class,'customizederror')]");
-            return box == null ? "" : string.Join(" | ", Regex.Split(box.InnerHtml, "<li>").Select(m => WebUtility.HtmlDecode(Regex.Replace(m, "<[^>]+>", "")).Trim()).Where(m => m != ""));
-        }
-
         static string[] Options(Browser b, string id) { return b.Find(id).SelectNodes("option").Select(o => o.GetAttributeValue("value", "")).ToArray(); }
-        static bool Disabled(Browser b, string id) { return b.Find(id).Attributes["disabled"] != null; }
         static string Ucc(Browser b) { return b.Value("lblUCC").Trim(); }
-
-        object Scalar(string sql)
-        {
-            using (var con = new SqliteConnection(site.DbConString))
-            {
-                con.Open();
-                return new SqliteCommand(sql, con).ExecuteScalar();
-            }
-        }
 
         // J13: the client C1001 (NSE and BSE UCCs) bids on the offer for sale: one category
         // (NonCustodian), one bid row, no cheque; BSE shows his BSE UCC; the saved bid keeps BSE and
@@ -54,17 +34,17 @@ namespace BidEntry.Tests
             Assert.Equal(new[] { "99" }, Options(b, "ddlIPOCategory"));
             Assert.Contains("display:none", b.Find("tblBidTypes").GetAttributeValue("style", ""));
             Assert.Contains("display:none", b.Find("trBid2").GetAttributeValue("style", ""));
-            Assert.True(Disabled(b, "rblPaymentMode_1"));
+            Assert.True(b.Disabled("rblPaymentMode_1"));
             Assert.Equal(new[] { "1", "3" }, Options(b, "ddlExchange"));
             Assert.Equal("NC1001", Ucc(b));
             b.Post("ddlExchange", "ddlExchange", "3");
             Assert.Equal("BC1001", Ucc(b));
-            Assert.Equal("", Message(b));
+            Assert.Equal("", b.Messages());
             b.Post("btnBid", "txtQty1", "50", "txtPrice1", "260", "rblPaymentMode", "3", "ddlASBABank", "HDFC", "ddlASBALocation", "HDFC01",
                 "txtASBABranchName", "Fort", "chkAgree", "on");
             Assert.Equal(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx?Revision=&OfferType=3", b.Location);
             string appNo = Regex.Match(b.Follow().Post("btnConfirm").Html, @"Application no (\d+)").Groups[1].Value;
-            Assert.Equal("3|BC1001", Scalar("SELECT nExchange || '|' || sUCC FROM tblBids WHERE nApplicationNo = " + long.Parse(appNo)));
+            Assert.Equal("3|BC1001", site.Scalar("SELECT nExchange || '|' || sUCC FROM tblBids WHERE nApplicationNo = " + long.Parse(appNo)));
             b.Get("/IPO/frmBidTransactionNew.aspx?IPOCode=GAMMAOFS&BidMode=2&Revision=0&ApplicationNo=" + appNo + "&OfferType=3&BidStatus=P");
             Assert.Equal("3", b.Value("ddlExchange"));
             Assert.Equal("BC1001", Ucc(b));
@@ -75,20 +55,20 @@ namespace BidEntry.Tests
         [Fact]
         public void ExchangesFollowTheClientsUccsAndClientType()
         {
-            Browser b = Go(SignedIn("ADMIN", NewGamma), "C1002");
+            Browser b = SignedIn("ADMIN", NewGamma).Go("C1002");
             Assert.Equal(new[] { "1" }, Options(b, "ddlExchange"));
             Assert.Equal("NC1002", Ucc(b));
-            b = Go(SignedIn("ADMIN", NewGamma), "C1007");
+            b = SignedIn("ADMIN", NewGamma).Go("C1007");
             Assert.Equal(new[] { "3" }, Options(b, "ddlExchange"));
             Assert.Equal("BC1007", Ucc(b));
-            b = Go(SignedIn("ADMIN", NewGamma), "C1006");
-            Assert.Equal("", Message(b));
+            b = SignedIn("ADMIN", NewGamma).Go("C1006");
+            Assert.Equal("", b.Messages());
             Assert.Equal("NRI", b.Value("ddlClientType"));
-            Assert.False(Disabled(b, "btnBid"));
+            Assert.False(b.Disabled("btnBid"));
             b.Post("ddlExchange", "ddlExchange", "3");
             Assert.Equal("BC1006", Ucc(b));
-            Assert.Equal("Selected Client Type is not Mapped with this Exchange, so Bid Entry is not allowed", Message(b));
-            Assert.True(Disabled(b, "btnBid"));
+            Assert.Equal("Selected Client Type is not Mapped with this Exchange, so Bid Entry is not allowed", b.Messages());
+            Assert.True(b.Disabled("btnBid"));
         }
 
         // J14: the client C1001 gets his first bank account as the default ASBA bank, cannot choose
@@ -101,12 +81,12 @@ namespace BidEntry.Tests
             Assert.Equal("HDFC", b.Value("ddlASBABank"));
             Assert.Equal("HDFC01", b.Value("ddlASBALocation"));
             Assert.Equal("50100012345678", b.Value("txtASBAAccountNo"));
-            Assert.True(Disabled(b, "rblPaymentMode_1"));
+            Assert.True(b.Disabled("rblPaymentMode_1"));
             Assert.Null(b.Doc.GetElementbyId("trMICR"));
             Assert.Equal("250000.00", b.Value("lblAvailAmt"));
-            Scalar("UPDATE tblClients SET dIPOBalance = 12345.5 WHERE sClientId = 'C1001'");
+            site.Scalar("UPDATE tblClients SET dIPOBalance = 12345.5 WHERE sClientId = 'C1001'");
             try { Assert.Equal("12345.50", b.Post("btRefresh").Value("lblAvailAmt")); }
-            finally { Scalar("UPDATE tblClients SET dIPOBalance = 250000 WHERE sClientId = 'C1001'"); }
+            finally { site.Scalar("UPDATE tblClients SET dIPOBalance = 250000 WHERE sClientId = 'C1001'"); }
 
             b.Post("lnkPG");
             Assert.Equal("Click on the refresh button to check the exact balance once the PG transaction is done", b.Value("lblIPOAvailAmtMsg"));
@@ -125,22 +105,22 @@ namespace BidEntry.Tests
         [Fact]
         public void BackOfficeChequeAndAsbaDetailsAreChecked()
         {
-            Browser b = Go(SignedIn("ADMIN", NewAlpha), "C1001");
+            Browser b = SignedIn("ADMIN", NewAlpha).Go("C1001");
             Assert.NotNull(b.Doc.GetElementbyId("trMICR"));
-            Assert.False(Disabled(b, "rblPaymentMode_1"));
+            Assert.False(b.Disabled("rblPaymentMode_1"));
             string[] bid = { "txtQty1", "2", "txtPrice1", "105", "chkAgree", "on" };
             b.Post("btnBid", bid.Concat(new[] { "rblPaymentMode", "2" }).ToArray());
-            Assert.Equal("Please enter Cheque No | Please enter Cheque Date | Please select cheque drawn bank", Message(b));
+            Assert.Equal("Please enter Cheque No | Please enter Cheque Date | Please select cheque drawn bank", b.Messages());
 
             b.Post("ddlASBABank", "ddlASBABank", "ICICI");
             Assert.Equal(new[] { "-1", "ICICI02", "ICICI01" }, Options(b, "ddlASBALocation"));
             b.Post("ddlASBABank", "ddlASBABank", "-1");
             b.Post("btnBid", bid.Concat(new[] { "rblPaymentMode", "3" }).ToArray());
-            Assert.Equal("Please select ASBA Location | Please enter ASBA Bank", Message(b));
+            Assert.Equal("Please select ASBA Location | Please enter ASBA Bank", b.Messages());
 
             b.Post("ddlASBABank", "ddlASBABank", "SBI");
             b.Post("btnBid", bid.Concat(new[] { "rblPaymentMode", "3", "ddlASBALocation", "SBI01", "txtASBABranchName", "Camp #2", "txtASBAAccountNo", "3001-2345" }).ToArray());
-            Assert.Equal("Branch Name contains invalid characters | Account Number contains invalid characters", Message(b));
+            Assert.Equal("Branch Name contains invalid characters | Account Number contains invalid characters", b.Messages());
         }
     }
 }

@@ -3,8 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Net;
 using System.Web;
-using FT.GenericBL;
-using HtmlAgilityPack;
 using Xunit;
 
 namespace BidEntry.Tests
@@ -26,24 +24,9 @@ namespace BidEntry.Tests
             Assert.Equal(HttpStatusCode.OK, b.Status);
         }
 
-        // Disabled in the browser (a radio list: its first item).
-        static bool Locked(Browser b, string id)
-        {
-            HtmlNode node = b.Find(id);
-            if (node.Name != "input" && node.Name != "select") node = node.SelectSingleNode(".//input") ?? node;
-            return node.Attributes["disabled"] != null;
-        }
-
-        static string Messages(Browser b)
-        {
-            var boxes = b.Doc.DocumentNode.SelectNodes("//div[@class='customizederror']");
-            return boxes == null ? "" : string.Join("\n", boxes.Select(d => HttpUtility.HtmlDecode(d.InnerText)));
-        }
-
         DataTable Revisions(long applicationNo)
         {
-            return DataAccess.GetTable(site.DbConString,
-                "SELECT * FROM tblBids WHERE nApplicationNo = @p0 ORDER BY nRevisionNo", applicationNo);
+            return site.Rows("SELECT * FROM tblBids WHERE nApplicationNo = @p0 ORDER BY nRevisionNo", applicationNo);
         }
 
         // J8: C1001 modifies 10000001 (revision 0, pending): the page shows it in lots and rupees with
@@ -63,9 +46,9 @@ namespace BidEntry.Tests
             Assert.Equal(new[] { "Ravi Kumar", "ABCPK1234F", "1", "IND", "IN30010012345678", "IN300100-HDFC Bank Ltd" },
                 new[] { "txtClientName", "txtPanNo", "ddlIPOCategory", "ddlClientType", "ddlBeneficiaryId", "txtDPId" }.Select(b.Value));
             foreach (string id in new[] { "txtClientName", "txtPanNo", "txtAddress", "ddlIPOCategory", "ddlClientType", "ddlBeneficiaryId", "txtDPId", "rblPaymentMode" })
-                Assert.True(Locked(b, id), id + " is not locked");
+                Assert.True(b.Disabled(id), id + " is not locked");
             foreach (string id in new[] { "txtQty1", "txtPrice1", "txtQty3", "txtPrice3", "ddlASBABank", "btnBid" })
-                Assert.False(Locked(b, id), id + " is locked");
+                Assert.False(b.Disabled(id), id + " is locked");
 
             b.Post("txtQty1", "txtQty1", "3");
             b.Post("btnBid", "chkAgree", "on");
@@ -90,22 +73,22 @@ namespace BidEntry.Tests
 
             b.Post("txtQty1", "txtQty1", "3").Post("btnBid", "chkAgree", "on");
             Assert.Null(b.Location);
-            Assert.Contains("Lower Bid Quantity Revision is not allowed", Messages(b));
+            Assert.Contains("Lower Bid Quantity Revision is not allowed", b.Messages());
 
             OpenFromBook(b, "10000000", "2");
             b.Post("txtPrice1", "txtPrice1", "105").Post("btnBid", "chkAgree", "on");
             Assert.Null(b.Location);
-            Assert.Contains("Lower Bid Price Revision is not allowed", Messages(b));
+            Assert.Contains("Lower Bid Price Revision is not allowed", b.Messages());
             Assert.Equal(2, Revisions(10000000).Rows.Count);
 
             OpenFromBook(b, "10000000", "2");
             b.Post("txtQty1", "txtQty1", "5").Post("txtPrice1", "txtPrice1", "107").Post("btnBid", "chkAgree", "on");
-            Assert.Equal("", Messages(b));
+            Assert.Equal("", b.Messages());
             Assert.StartsWith(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx", b.Location);
 
             // Back from the summary, the rebuilt revision is checked against the flags again.
             b.Follow().Post("btnModify").Follow().Post("txtQty1", "txtQty1", "3").Post("btnBid", "chkAgree", "on");
-            Assert.Contains("Lower Bid Quantity Revision is not allowed", Messages(b));
+            Assert.Contains("Lower Bid Quantity Revision is not allowed", b.Messages());
         }
 
         // J9: View locks every field of the saved bid, disables Bid and leaves Back.
@@ -118,10 +101,10 @@ namespace BidEntry.Tests
             Assert.Contains("Bid Entry - View Bid", b.Html);
             Assert.Equal("Ravi Kumar", b.Value("txtClientName"));
             var open = b.Doc.DocumentNode.SelectNodes("//input[@id]|//select[@id]|//textarea[@id]")
-                .Where(n => !new[] { "hidden", "submit" }.Contains(n.GetAttributeValue("type", "")) && !Locked(b, n.Id)).Select(n => n.Id);
+                .Where(n => !new[] { "hidden", "submit" }.Contains(n.GetAttributeValue("type", "")) && !b.Disabled(n.Id)).Select(n => n.Id);
             Assert.Empty(open);
-            Assert.True(Locked(b, "btnBid"));
-            Assert.False(Locked(b, "btnBack"));
+            Assert.True(b.Disabled("btnBid"));
+            Assert.False(b.Disabled("btnBack"));
         }
 
         // J15: Back from a new bid goes to the offer list, from a modify or view to the transaction
@@ -148,7 +131,7 @@ namespace BidEntry.Tests
             foreach (string mode in new[] { "2", "3" })
             {
                 OpenFromBook(b, "10000000", mode);
-                Assert.False(Locked(b, "btnBack"));
+                Assert.False(b.Disabled("btnBack"));
                 Assert.Throws<ArgumentException>(() => b.Find("btnClear"));
                 b.Post("btnBack");
                 Assert.Equal(site.BaseUrl + "IPO/frmTransactionBook.aspx", b.Location);
@@ -166,20 +149,20 @@ namespace BidEntry.Tests
             b.SignIn("ADMIN");
             OpenFromBook(b, "10000002", "2");
             Assert.Contains("&BidStatus=PIR", b.Url.ToString());
-            Assert.Contains(ipo31, Messages(b));
+            Assert.Contains(ipo31, b.Messages());
             Assert.Equal(new[] { "Meena Shah", "3", "108", "on" }, new[] { "txtClientName", "txtQty1", "txtPrice1", "chkAgree" }.Select(b.Value));
             foreach (string id in new[] { "txtApplicationNo", "txtClientName", "txtPanNo", "rblBidType", "txtQty1", "txtQty2", "txtPrice1",
                 "chkAgree", "rblPaymentMode", "ddlASBABank", "ddlASBALocation", "txtASBABranchName", "txtASBAAccountNo", "txtDPId" })
-                Assert.True(Locked(b, id), id + " is not locked");
-            Assert.False(Locked(b, "ddlBeneficiaryId"));
+                Assert.True(b.Disabled(id), id + " is not locked");
+            Assert.False(b.Disabled("ddlBeneficiaryId"));
 
             Browser c = site.NewBrowser();
             c.SignIn("C1001");
             c.Get("/IPO/frmBidTransactionNew.aspx?IPOCode=ALPHAIPO&BidMode=2&Revision=1&ApplicationNo=10000000&OfferType=1&BidStatus=PIMR");
-            Assert.Contains(ipo31, Messages(c));
+            Assert.Contains(ipo31, c.Messages());
             Assert.Equal("1", c.Value("rblPaymentMode"));
             Assert.Contains("display:none", c.Find("dvPaymentMode").GetAttributeValue("style", ""));
-            Assert.True(Locked(c, "txtQty1"));
+            Assert.True(c.Disabled("txtQty1"));
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -6,6 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
+using FT.GenericBL;
 using Xunit;
 
 namespace BidEntry.Tests
@@ -51,6 +53,11 @@ namespace BidEntry.Tests
         }
 
         public Browser NewBrowser() { return new Browser(BaseUrl); }
+
+        // The site's database, the values bound to @p0, @p1, ...: the statement's first value (an
+        // UPDATE runs and gives null), or its rows.
+        public object Scalar(string sql, params object[] values) { return DataAccess.GetValue(DbConString, sql, values); }
+        public DataTable Rows(string sql, params object[] values) { return DataAccess.GetTable(DbConString, sql, values); }
 
         void WaitUntilUp()
         {
