@@ -821,7 +821,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                                 strDPType = "NSDL";
                             else
                                 strDPType = "CDSL";
-                            if (strDPType != "NSDL" && ddlBeneficiaryId.SelectedValue.IndexOf(strDP) != 0)
+                            if (strDPType != "NSDL" && (DPSearchUC1.Visible ? txtSearchBeneficiaryId.Text : ddlBeneficiaryId.SelectedValue).IndexOf(strDP) != 0)
                             {
                                 isValidUser = false;
                                 strErrorMsg += "<br/><li>First 8 characters of Beneficiary Id should match DP Id";

@@ -94,7 +94,8 @@ namespace BidEntry.Tests
         }
 
         // J11's search: by PAN and by beneficiary id a known walk-in fills the form, "Other" opens the
-        // DP search and beneficiary box, an unknown PAN answers with the failure message.
+        // DP search and beneficiary box (a CDSL beneficiary typed there must start with its DP), an
+        // unknown PAN answers with the failure message.
         [Fact]
         public void WalkInSearchFillsAKnownClientOrSaysItIsUnknown()
         {
@@ -104,6 +105,12 @@ namespace BidEntry.Tests
             Assert.Equal(new[] { "IN30020087654321", "-100" }, b.Find("ddlBeneficiaryId").SelectNodes("option").Select(o => o.GetAttributeValue("value", "")));
             b.Post("ddlBeneficiaryId", "ddlBeneficiaryId", "-100");
             Assert.True(Shown(b, "DPSearchUC1_txtDP") && Shown(b, "txtSearchBeneficiaryId") && !Shown(b, "ddlBeneficiaryId"));
+            Assert.Contains("First 8 characters of Beneficiary Id should match DP Id",
+                Bid(b, "61100004", "DPSearchUC1$txtDP", "12081600-ICICI Securities Ltd", "txtSearchBeneficiaryId", "1208170055556666").Messages());
+            Bid(b, "61100004", "DPSearchUC1$txtDP", "12081600-ICICI Securities Ltd", "txtSearchBeneficiaryId", "1208160055556666");
+            Assert.Contains("display:block", b.Find("pnlDuplicatePAN").GetAttributeValue("style", ""));
+            b.Post("btnDupPANOk");
+            Assert.Equal(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx?Revision=&OfferType=1", b.Location);
 
             b = Admin().Post("chkWalkinClient", "chkWalkinClient", "on").Post("ddlSearch", "ddlSearch", "B").Post("btnSearchWalkinClient", "txtSearchText", "IN30020087654321");
             Assert.Equal("AFZPI7788Q", b.Value("txtPanNo"));
