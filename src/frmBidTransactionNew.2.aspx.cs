@@ -955,7 +955,8 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
             txtDPId.Enabled = false;
         }
 
-        txtApplicationNo.Enabled = false;
+        // The application number stays open for the admin's walk-in client, as focused above.
+        txtApplicationNo.Enabled = GenericConfigManager.IsAdminUser && chkWalkinClient.Checked;
         txtClientName.Enabled = false;
         txtBroker.Enabled = false;
         txtSubBroker.Enabled = false;

@@ -139,8 +139,8 @@ namespace BidEntry.Tests
         }
 
         // J16: the back office opens 10000002 (status PIR) from the book: IPO31, and everything but the
-        // depository choice is locked (DisablePageControls_PIR); a client's bid opened with PIMR also
-        // gets the first payment mode, hidden.
+        // depository choice is locked (DisablePageControls_PIR), but a walk-in's application number
+        // stays open; a client's bid opened with PIMR also gets the first payment mode, hidden.
         [Fact]
         public void PendingInvestorRevisionLocksThePage()
         {
@@ -155,6 +155,9 @@ namespace BidEntry.Tests
                 "chkAgree", "rblPaymentMode", "ddlASBABank", "ddlASBALocation", "txtASBABranchName", "txtASBAAccountNo", "txtDPId" })
                 Assert.True(b.Disabled(id), id + " is not locked");
             Assert.False(b.Disabled("ddlBeneficiaryId"));
+            b.Get("/IPO/frmBidTransactionNew.aspx?IPOCode=ALPHAIPO&BidMode=2&Revision=0&ApplicationNo=50000001&OfferType=1&BidStatus=PIR");
+            Assert.Contains(ipo31, b.Messages());
+            Assert.False(b.Disabled("txtApplicationNo"));
 
             Browser c = site.NewBrowser();
             c.SignIn("C1001");
