@@ -341,27 +341,28 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
     #region Variables
 
     /// <summary>
-    /// Static fields hold one value for the whole application, shared by every user and request.
-    /// The last page load to assign them decides what every page reads.
+    /// Values of one user's page: the title, the terms address, the searched PAN and the post-offer
+    /// right are set once and kept in the page's view state for its postbacks; the labels are set
+    /// again on each request.
     /// </summary>
-    public static string TITLE_BIDTRANSACTION;
+    public string TITLE_BIDTRANSACTION { get { return (string)ViewState["TITLE_BIDTRANSACTION"]; } set { ViewState["TITLE_BIDTRANSACTION"] = value; } }
 
     //Constants (String) for DP-Beneficiary labels - by default BeneficiaryId is first
     private const string BENEFICIARY_ID = "Beneficiary Id"; //Beneficiary-DP
     private const string DP_ID = "DP Id"; //DP-Beneficiary
 
-    public static string strDPBenefLabel1;
-    public static string strDPBenefLabel2;
+    public string strDPBenefLabel1 = BENEFICIARY_ID;
+    public string strDPBenefLabel2 = DP_ID;
 
-    protected static string strTNCUrl;
+    protected string strTNCUrl { get { return (string)ViewState["strTNCUrl"]; } set { ViewState["strTNCUrl"] = value; } }
 
     //12-Feb-2020 : For Dedupe : Issue No: REG310102020-9
-    public static string strSearchPanNo;
+    public string strSearchPanNo { get { return (string)ViewState["strSearchPanNo"]; } set { ViewState["strSearchPanNo"] = value; } }
 
     //%%ADDED 120315
     private bool isExchangeChanged = false;
 
-    private static bool isAllowedPostApplication;
+    private bool isAllowedPostApplication { get { return (ViewState["isAllowedPostApplication"] as bool?) == true; } set { ViewState["isAllowedPostApplication"] = value; } }
 
     #endregion
 
@@ -467,8 +468,8 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
 
                 if (strBidMode == ((int)BidMode.New).ToString())
                 {
-                    // The title goes into a static field, and the bid mode also decides whether
-                    // Clear and the calculator are shown.
+                    // The bid mode decides the title and whether Clear and the calculator are
+                    // shown.
                     TITLE_BIDTRANSACTION = "Bid Entry - New Bid";
                     btnClear.Visible = true;
                     chkWalkinClient.Focus();
@@ -605,7 +606,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
             }
             catch (Exception err)
             {
-                // On an exception strTNCUrl keeps whatever value an earlier request left in it.
+                // On an exception strTNCUrl stays empty.
                 ErrorLog.WriteLog("frmBidTransaction.aspx", "Page_Load", GenericConfigManager.EXCEPTION_STACKTRACE_STATUS, err);
             }
 
@@ -630,7 +631,8 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                 if (hdBack.Value != "Y")
                 {
                     // On a walk-in client the DP Id label comes first. When the page is opened
-                    // with Back, these static labels are left as the last request set them.
+                    // with Back, the labels are left as the bid's details set them, or at their
+                    // defaults.
                     strDPBenefLabel1 = DP_ID;
                     strDPBenefLabel2 = BENEFICIARY_ID;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Web;
@@ -31,6 +32,7 @@ namespace BidEntry.Tests
 
         // J8: C1001 modifies 10000001 (revision 0, pending): the page shows it in lots and rupees with
         // client, category and payment locked; 3 lots instead of 2 in bid 1, Bid, Confirm: revision 1.
+        // Another user's new bid on an offer with terms of its own changes neither its title nor its terms.
         [Fact]
         public void ModifyShowsTheSavedBidAndSavesTheNextRevision()
         {
@@ -50,7 +52,15 @@ namespace BidEntry.Tests
             foreach (string id in new[] { "txtQty1", "txtPrice1", "txtQty3", "txtPrice3", "ddlASBABank", "btnBid" })
                 Assert.False(b.Disabled(id), id + " is locked");
 
+            Browser other = site.NewBrowser();
+            other.SignIn("C1001");
+            string terms = Path.Combine(site.Root, "Files", "BETAFIX.htm");
+            File.WriteAllText(terms, "Beta Foods Ltd: terms and conditions");
+            try { Assert.Contains("\"/Files/BETAFIX.htm\"", other.Get("/IPO/frmBidTransactionNew.aspx?IPOCode=BETAFIX&BidMode=1&Revision=&OfferType=1").Html); }
+            finally { File.Delete(terms); }
             b.Post("txtQty1", "txtQty1", "3");
+            Assert.Contains("Bid Entry - Modify Bid", b.Html);
+            Assert.Contains("\"/Files/IPO_TNC.htm\"", b.Html);
             b.Post("btnBid", "chkAgree", "on");
             Assert.Equal(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx?Revision=0&OfferType=1", b.Location);
             b.Follow().Post("btnConfirm");
