@@ -305,9 +305,10 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
                         }
                         // Both sides are scaled by 100 before the remainder is taken, so the rule
                         // is checked in hundredths: price 101.50 with tick 0.50 gives 10150 % 50 =
-                        // 0 and passes, while 101.25 gives 10125 % 50 = 25 and fails. A zero price
-                        // skips this check.
-                        if (dblPrice1 > 0 && ((dblPrice1 * 100) % (dblTickSize * 100)) != 0)
+                        // 0 and passes, while 101.25 gives 10125 % 50 = 25 and fails. The sums are
+                        // in decimal, so a tick such as 0.05 leaves no binary rounding remainder. A
+                        // zero price skips this check.
+                        if (dblPrice1 > 0 && (((decimal)dblPrice1 * 100) % ((decimal)dblTickSize * 100)) != 0)
                         {
                             blnRetVal = false;
                             strErrorMsg = strErrorMsg + "<br/><li> Price 1(Rs.) should be in mulitiples of Tick size " + dblTickSize;
@@ -333,7 +334,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
                                 blnRetVal = false;
                                 strErrorMsg = strErrorMsg + "<br/><li>Price 2(Rs.) Per share should be less than or equal to " + dblCapPrice;
                             }
-                            if (dblPrice2 > 0 && ((dblPrice2 * 100) % (dblTickSize * 100)) != 0)
+                            if (dblPrice2 > 0 && (((decimal)dblPrice2 * 100) % ((decimal)dblTickSize * 100)) != 0)
                             {
                                 blnRetVal = false;
                                 strErrorMsg = strErrorMsg + "<br/><li> Price 2(Rs.) should be in mulitiples of Tick size " + dblTickSize;
@@ -359,7 +360,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
                                 blnRetVal = false;
                                 strErrorMsg = strErrorMsg + "<br/><li>Price 3(Rs.) Per share should be less than or equal to " + dblCapPrice;
                             }
-                            if (dblPrice3 > 0 && ((dblPrice3 * 100) % (dblTickSize * 100)) != 0)
+                            if (dblPrice3 > 0 && (((decimal)dblPrice3 * 100) % ((decimal)dblTickSize * 100)) != 0)
                             {
                                 blnRetVal = false;
                                 strErrorMsg = strErrorMsg + "<br/><li> Price 3(Rs.) should be in mulitiples of Tick size " + dblTickSize;
@@ -597,10 +598,12 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
                 // An empty branch name or account number is not checked here.
                 if (txtASBABranchName.Text != "" && !GenericMethods.IsAlphaAndNumericForBankBranchName(txtASBABranchName.Text, true))
                 {
+                    blnRetVal = false;
                     strErrorMsg = strErrorMsg + "<br/><li>Branch Name contains invalid characters";
                 }
                 if (txtASBAAccountNo.Text != "" && !GenericMethods.IsValidBankAccountNo(txtASBAAccountNo.Text))
                 {
+                    blnRetVal = false;
                     strErrorMsg = strErrorMsg + "<br/><li>Account Number contains invalid characters";
                 }
             }

@@ -26,11 +26,14 @@ namespace BidEntry.Tests
 
         // J13: the client C1001 (NSE and BSE UCCs) bids on the offer for sale: one category
         // (NonCustodian), one bid row, no cheque; BSE shows his BSE UCC; the saved bid keeps BSE and
-        // reopens in modify mode on BSE.
+        // reopens in modify mode on BSE. On a tick of 0.05, 256.10 is a multiple of it.
         [Fact]
         public void OfferForSaleBidKeepsTheChosenExchange()
         {
-            Browser b = SignedIn("C1001", NewGamma);
+            site.Scalar("UPDATE tblIPOMaster SET dTickSize = 0.05 WHERE sIPOCode = 'GAMMAOFS'");
+            Browser b;
+            try { b = SignedIn("C1001", NewGamma); }
+            finally { site.Scalar("UPDATE tblIPOMaster SET dTickSize = 1 WHERE sIPOCode = 'GAMMAOFS'"); }
             Assert.Equal(new[] { "99" }, Options(b, "ddlIPOCategory"));
             Assert.Contains("display:none", b.Find("tblBidTypes").GetAttributeValue("style", ""));
             Assert.Contains("display:none", b.Find("trBid2").GetAttributeValue("style", ""));
@@ -40,7 +43,7 @@ namespace BidEntry.Tests
             b.Post("ddlExchange", "ddlExchange", "3");
             Assert.Equal("BC1001", Ucc(b));
             Assert.Equal("", b.Messages());
-            b.Post("btnBid", "txtQty1", "50", "txtPrice1", "260", "rblPaymentMode", "3", "ddlASBABank", "HDFC", "ddlASBALocation", "HDFC01",
+            b.Post("btnBid", "txtQty1", "50", "txtPrice1", "256.10", "rblPaymentMode", "3", "ddlASBABank", "HDFC", "ddlASBALocation", "HDFC01",
                 "txtASBABranchName", "Fort", "chkAgree", "on");
             Assert.Equal(site.BaseUrl + "IPO/frmBidTransactionSummary.aspx?Revision=&OfferType=3", b.Location);
             string appNo = Regex.Match(b.Follow().Post("btnConfirm").Html, @"Application no (\d+)").Groups[1].Value;
@@ -101,7 +104,7 @@ namespace BidEntry.Tests
 
         // ValidatePaymentDetails for the back office (Go with C1001): cheque needs its number, date
         // and bank; an ASBA bank fills its locations; ASBA needs bank and location; branch and
-        // account with other characters are refused.
+        // account with other characters are refused, and no later check runs (I Agree).
         [Fact]
         public void BackOfficeChequeAndAsbaDetailsAreChecked()
         {
@@ -119,7 +122,7 @@ namespace BidEntry.Tests
             Assert.Equal("Please select ASBA Location | Please enter ASBA Bank", b.Messages());
 
             b.Post("ddlASBABank", "ddlASBABank", "SBI");
-            b.Post("btnBid", bid.Concat(new[] { "rblPaymentMode", "3", "ddlASBALocation", "SBI01", "txtASBABranchName", "Camp #2", "txtASBAAccountNo", "3001-2345" }).ToArray());
+            b.Post("btnBid", bid.Concat(new[] { "rblPaymentMode", "3", "ddlASBALocation", "SBI01", "txtASBABranchName", "Camp #2", "txtASBAAccountNo", "3001-2345", "chkAgree", null }).ToArray());
             Assert.Equal("Branch Name contains invalid characters | Account Number contains invalid characters", b.Messages());
         }
     }
