@@ -318,8 +318,8 @@ public partial class IPO_frmBidTransactionNew : BasePage
         bool blnret = true;
         try
         {
-            // The price is parsed with Convert.ToInt64 for the range checks. So only whole-number
-            // prices get past them, and a decimal price throws into the catch.
+            // The price is compared as a double with the floor and cap, so a price with paise is
+            // checked like a whole one.
             string strLowerLimit = txtCalcPrice.Text;
             string strInvestmentAmt = txtInvstAmt.Text;
             double dFloorP = 0;
@@ -339,20 +339,21 @@ public partial class IPO_frmBidTransactionNew : BasePage
                 dCapP = Convert.ToDouble(lblCapPrice.Text);
 
             // For Cheking cut off price should in Rang
-            if (Convert.ToInt64(strLowerLimit) < Convert.ToInt64(dFloorP))
+            if (Convert.ToDouble(strLowerLimit) < dFloorP)
             {
                 blnret = false;
             }
-            if (Convert.ToInt64(strLowerLimit) > Convert.ToInt64(dCapP))
+            if (Convert.ToDouble(strLowerLimit) > dCapP)
             {
                 blnret = false;
             }
             // Only a positive price is tested against the tick size.
             if (Convert.ToDouble(strLowerLimit) > 0)
             {
-                // Both sides are scaled by 100 before taking the remainder. Price 155 with tick 5
+                // Both sides are scaled by 100 before taking the remainder, in decimal so that a
+                // tick such as 0.05 leaves no binary rounding remainder. Price 155 with tick 5
                 // gives 15500 % 500 = 0 and passes; 153 leaves 300 and fails.
-                if ((Convert.ToDouble(strLowerLimit) * 100) % (Convert.ToDouble(strTickSizeP) * 100) != 0)
+                if ((Convert.ToDecimal(strLowerLimit) * 100) % (Convert.ToDecimal(strTickSizeP) * 100) != 0)
                 {
                     blnret = false;
                 }
@@ -403,9 +404,8 @@ public partial class IPO_frmBidTransactionNew : BasePage
 
                 string InvstAmt = txtInvstAmt.Text;
                 Price = Convert.ToDouble(txtCalcPrice.Text);
-                // Only a whole-number amount parses here. Text with a decimal part throws, and the
-                // catch leaves the lots label empty.
-                long InvstAmt1 = Convert.ToInt64(InvstAmt);
+                // The amount may have paise, as it has after the box is rewritten below.
+                double InvstAmt1 = Convert.ToDouble(InvstAmt);
 
                 double lDiscount=0;
                 bool blnPercentage = true;
@@ -526,11 +526,11 @@ public partial class IPO_frmBidTransactionNew : BasePage
                     }
                 }
                 long InvstLots;
-                // Convert.ToInt32 rounds to the nearest whole number instead of truncating. When
-                // the fraction found above is at least one half, the count came out one lot high
-                // and is stepped back. For example, 10000 / 1500 = 6.67 rounds to 7 and then drops
-                // to 6.
-                InvstLots = Convert.ToInt32(InvstAmt1 / mul);
+                // The quotient is rounded to the nearest whole number, a half up. When the fraction
+                // found above is at least one half, the count came out one lot high and is stepped
+                // back. For example, 10000 / 1500 = 6.67 rounds to 7 and then drops to 6, and 6.5
+                // rounds to 7 and drops to 6.
+                InvstLots = Convert.ToInt32(Math.Round(InvstAmt1 / mul, MidpointRounding.AwayFromZero));
                 if (blnRound)
                 {
                     InvstLots =  InvstLots- 1;
@@ -683,7 +683,7 @@ public partial class IPO_frmBidTransactionNew : BasePage
             
             // The step-back works as in CalculateInvestmentLots. 200000 / (10 × 450) = 44.44,
             // giving 44 lots, 440 qty and an amount of 198000.
-            InvstLots = Convert.ToInt32(iInvstmentAmt / mul);
+            InvstLots = Convert.ToInt32(Math.Round(iInvstmentAmt / mul, MidpointRounding.AwayFromZero));
             if (blnRound)
             {
                 InvstLots = InvstLots - 1;

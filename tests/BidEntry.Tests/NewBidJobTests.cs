@@ -95,7 +95,9 @@ namespace BidEntry.Tests
         }
 
         // J5: 10000 at 110 less 5 % is 9.57 lots of 1045: 9 lots, 90 shares, 9405; a price under
-        // the floor, over the cap or off the tick leaves the lots empty.
+        // the floor, over the cap or off the tick leaves the lots empty. On a tick of 0.05 a price
+        // with paise counts, the amount rewritten with paise is read again, and 6175 at 100 (950 a
+        // lot) is 6.5 lots: 6.
         [Fact]
         public void CalculatorGivesWholeLotsOnlyForAPriceInTheBand()
         {
@@ -107,6 +109,15 @@ namespace BidEntry.Tests
                 b.Post("txtCalcPrice", "txtCalcPrice", price);
                 Assert.Equal(new[] { "", "" }, new[] { "lblResutLots", "lblResutQty" }.Select(b.Value));
             }
+            site.Scalar("UPDATE tblIPOMaster SET dTickSize = 0.05 WHERE sIPOCode = 'ALPHAIPO'");
+            try { b = NewBid(); }
+            finally { site.Scalar("UPDATE tblIPOMaster SET dTickSize = 1 WHERE sIPOCode = 'ALPHAIPO'"); }
+            b.Post("txtCalcPrice", "txtCalcPrice", "104.55", "txtInvstAmt", "10000");
+            Assert.Equal(new[] { "10 Lots", "100 Qty", "9932.25" }, new[] { "lblResutLots", "lblResutQty", "txtInvstAmt" }.Select(b.Value));
+            b.Post("txtCalcPrice", "txtCalcPrice", "100");
+            Assert.Equal(new[] { "10 Lots", "100 Qty", "9500" }, new[] { "lblResutLots", "lblResutQty", "txtInvstAmt" }.Select(b.Value));
+            b.Post("txtInvstAmt", "txtInvstAmt", "6175");
+            Assert.Equal(new[] { "6 Lots", "60 Qty", "5700" }, new[] { "lblResutLots", "lblResutQty", "txtInvstAmt" }.Select(b.Value));
         }
 
         // J6: a good bid goes to the summary, Confirm saves it as a new application (amounts in
