@@ -92,9 +92,8 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
                 }
             }
 
-            // ListItem equality compares both Text and Value. So this matches only an item whose
-            // name equals its code. The saved choice is restored only for non-walk-in clients.
-            if (!this.chkWalkinClient.Checked && hidClientType.Value != string.Empty && this.ddlClientType.Items.Contains(new ListItem(hidClientType.Value, hidClientType.Value)))
+            // The saved choice is found by its code and restored only for non-walk-in clients.
+            if (!this.chkWalkinClient.Checked && hidClientType.Value != string.Empty && this.ddlClientType.Items.FindByValue(hidClientType.Value) != null)
             {
                 this.ddlClientType.SelectedValue = hidClientType.Value;
             }
@@ -170,7 +169,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
                         this.ddlClientType.SelectedValue = sDefault;
                     }
                 }
-                if (!this.chkWalkinClient.Checked && hidClientType.Value != string.Empty && this.ddlClientType.Items.Contains(new ListItem(hidClientType.Value, hidClientType.Value)))
+                if (!this.chkWalkinClient.Checked && hidClientType.Value != string.Empty && this.ddlClientType.Items.FindByValue(hidClientType.Value) != null)
                 {
                     this.ddlClientType.SelectedValue = hidClientType.Value;
                 }
@@ -224,7 +223,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage, System.Web.SessionS
             txtPrice2.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPress('2', event);");
             txtPrice3.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPress('2', event);");
             txtCalcPrice.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPress('2', event);");
-            txtInvstAmt.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPress(event,'2');");
+            txtInvstAmt.Attributes.Add("onkeypress", "javascript:return NumDeciKeyPress('2', event);");
         }
         // ClientID is passed so the scripts find the rendered controls. The order quantity is
         // computed before the bid value. The server-side handlers below repeat the same sums.

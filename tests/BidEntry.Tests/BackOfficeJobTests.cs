@@ -40,7 +40,7 @@ namespace BidEntry.Tests
         }
 
         // J10: Go with group HO and client C1001 fills the client's details, locks his client type
-        // and opens Bid.
+        // (kept on a change of category) and opens Bid.
         [Fact]
         public void GoFillsARegisteredClientAndEnablesBid()
         {
@@ -56,6 +56,7 @@ namespace BidEntry.Tests
             Assert.Equal("IND", b.Value("ddlClientType"));
             Assert.True(DisabledOrGreyed(b, "ddlClientType"));
             Assert.False(DisabledOrGreyed(b, "btnBid"));
+            Assert.Equal("IND", b.Post("ddlIPOCategory", "ddlIPOCategory", "2").Value("ddlClientType"));
         }
 
         // J10's refusals: each rule of Go answers with its message and keeps Bid shut where Go shuts it.

@@ -79,15 +79,16 @@ namespace BidEntry.Tests
             Assert.True(b.Disabled("txtPrice1") && b.Disabled("txtQty2") && b.Disabled("txtQty3"));
         }
 
-        // J4: NIB rebinds the client types (default CO), clears the rows and totals, shows its
-        // partial price and refills the calculator at the cap: 200000 / 1100 = 181 whole lots.
+        // J4: NIB rebinds the client types (default CO) and keeps the client's own IND, clears the
+        // rows and totals, shows its partial price and refills the calculator at the cap: 200000 /
+        // 1100 = 181 whole lots.
         [Fact]
         public void CategoryChangeRebindsClientTypesAndClearsTheRows()
         {
             Browser b = NewBid();
             Row(b, 1, "5", "100");
             b.Post("ddlIPOCategory", "ddlIPOCategory", "2");
-            Assert.Equal("CO", b.Value("ddlClientType"));
+            Assert.Equal("IND", b.Value("ddlClientType"));
             Assert.Equal(new[] { "CO", "HUF", "IND", "NRI" }, b.Doc.GetElementbyId("ddlClientType").SelectNodes("option").Select(o => o.GetAttributeValue("value", "")));
             Assert.Equal(new[] { "", "", "", "", "", "" }, new[] { "txtQty1", "txtQuantity1", "txtAmt1", "txtPayableAmt1", "lblMarginPay", "lblPayableAmt" }.Select(b.Value));
             Assert.Equal(new[] { "100.00", "110.00", "0.00", "110", "199100", "181 Lots", "1810 Qty" },
