@@ -569,6 +569,10 @@ public partial class IPO_frmBidTransactionNew : BasePage
                                     Response.Redirect("frmBidTransactionSummary.aspx?Revision=" + hdRevision.Value + "&OfferType=" + offType2, false);
                                 }
                             }
+                            else
+                            {
+                                SetErrorMessage(objResponseTemp);
+                            }
 
                         }
                         else
@@ -1048,6 +1052,10 @@ public partial class IPO_frmBidTransactionNew : BasePage
                                 {
                                     Response.Redirect("frmBidTransactionSummary.aspx?Revision=" + hdRevision.Value + "&OfferType=" + offType2, false);
                                 }
+                            }
+                            else
+                            {
+                                SetErrorMessage(objResponseTemp);
                             }
 
                         }

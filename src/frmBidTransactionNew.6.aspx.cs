@@ -213,11 +213,11 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                         txtSearchBeneficiaryId.Text = objTransaction.User.BeneficiaryId;
                         DPSearchUC1.DP = objTransaction.User.DPId + "-" + objTransaction.User.DPIdName;
                     }
-                    if (ddlBeneficiaryId.SelectedItem.Value != "-1")
+                    if (ddlBeneficiaryId.SelectedItem.Value != "-1" && ddlBeneficiaryId.SelectedItem.Value != "-100")
                     {
                         BindDPId(objUserDetails.BeneficiaryDetails);
                         // The first 8 characters of the composite beneficiary id are taken as the
-                        // DP id. Values shorter than 8 characters throw here.
+                        // DP id; the appended "Other" entry (-100) has none and is skipped above.
                         ddlDPId.SelectedValue = ddlBeneficiaryId.SelectedItem.Value.Substring(0, 8);
                         DPSearchUC.DP = ddlDPId.SelectedItem.Text;
                         txtDPId.Text = DPSearchUC.DP;

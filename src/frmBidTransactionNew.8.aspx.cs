@@ -81,7 +81,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                 ddlBeneficiaryId.DataBind();
                 txtBeneficiaryId_R.Text = ddlBeneficiaryId.SelectedValue;
                 ddlBeneficiaryId.Items.Add(new ListItem("Other", "-100"));
-                if (ddlBeneficiaryId.SelectedItem.Value != "-1")
+                if (ddlBeneficiaryId.SelectedItem.Value != "-1" && ddlBeneficiaryId.SelectedItem.Value != "-100")
                 {
                     BindDPId(user.BeneficiaryDetails);
                     ddlDPId.SelectedValue = ddlBeneficiaryId.SelectedItem.Value.Substring(0, 8);
@@ -92,9 +92,9 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
             else
             {
                 ddlBeneficiaryId.SelectedValue = strClientBeneficiaryId;
-                ddlDPId.SelectedValue = ddlBeneficiaryId.SelectedItem.Value.Substring(0, 8);
-                if (ddlBeneficiaryId.SelectedItem.Value != "-1")
+                if (ddlBeneficiaryId.SelectedItem.Value != "-1" && ddlBeneficiaryId.SelectedItem.Value != "-100")
                 {
+                    ddlDPId.SelectedValue = ddlBeneficiaryId.SelectedItem.Value.Substring(0, 8);
                     txtDPId.Enabled = false;
                 }
             }
@@ -654,7 +654,7 @@ public partial class IPO_frmBidTransactionNew : FT.BasePage
                     {
                         if (!isExchangeChanged)
                         {
-                            for (int i = 0; i <= ddlExchange.Items.Count; i++)
+                            while (ddlExchange.Items.Count > 0)
                             {
                                 ddlExchange.Items.RemoveAt(0);
                             }
